@@ -1,0 +1,9 @@
+namespace Lanvetix.Models
+{
+    public enum BatteryStatus
+    {
+        Normal,
+        Low,
+        Critical
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvetix.Models
+{
+    public enum CustomerAppVersion
+    {
+        Any,
+        V1,
+        V2
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvetix.Models
+{
+    public enum DataFormat
+    {
+        Csv,
+        Excel,
+        Pdf
+    }
+}

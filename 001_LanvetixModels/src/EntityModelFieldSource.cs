@@ -1,0 +1,13 @@
+namespace Lanvetix.Models
+{
+    public enum EntityModelFieldSource
+    {
+        None,
+        Binary,
+        CustomList,
+        DataSource,
+        EntityModel,
+        Manual,
+        Utilization
+    }
+}

@@ -1,0 +1,14 @@
+namespace Lanvetix.Models
+{
+    public enum EntityModelType
+    {
+        None,
+        Location,
+        Map,
+        Tag,
+        People,
+        Things,
+        System,
+        EnvironmentalMonitoring
+    }
+}

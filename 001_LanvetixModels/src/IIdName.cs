@@ -1,0 +1,8 @@
+namespace Lanvetix.Models
+{
+    public interface IIdName
+    {
+        string Id { get; }
+        string Name { get; }
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvetix.Models
+{
+    public enum Locale
+    {
+        English,
+        French,
+        Spanish
+    }
+}

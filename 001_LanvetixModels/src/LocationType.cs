@@ -1,0 +1,9 @@
+namespace Lanvetix.Models
+{
+    public enum LocationType
+    {
+        None,
+        Floor,
+        Gps
+    }
+}

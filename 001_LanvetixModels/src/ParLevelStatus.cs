@@ -1,0 +1,11 @@
+namespace Lanvetix.Models
+{
+    public enum ParLevelStatus
+    {
+        Unknown,
+        InRange,
+        AboveRange,
+        BelowRange,
+        NotApplicable
+    }
+}

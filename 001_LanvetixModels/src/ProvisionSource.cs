@@ -1,0 +1,8 @@
+namespace Lanvetix.Models
+{
+    public enum ProvisionSource
+    {
+        Lanvetix,
+        ActiveDirectory
+    }
+}

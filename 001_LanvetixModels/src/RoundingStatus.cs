@@ -1,0 +1,10 @@
+namespace Lanvetix.Models
+{
+    public enum RoundingStatus
+    {
+        None,
+        Rounded,
+        RoundingNeeded,
+        RoundingPastDue
+    }
+}

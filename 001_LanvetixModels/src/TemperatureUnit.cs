@@ -1,0 +1,8 @@
+namespace Lanvetix.Models
+{
+    public enum TemperatureUnit
+    {
+        Celsius,
+        Fahrenheit
+    }
+}

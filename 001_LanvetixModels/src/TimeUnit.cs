@@ -1,0 +1,10 @@
+namespace Lanvetix.Models
+{
+    public enum TimeUnit
+    {
+        Seconds,
+        Minutes,
+        Hours,
+        Days
+    }
+}

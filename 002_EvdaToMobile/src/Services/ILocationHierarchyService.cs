@@ -1,0 +1,19 @@
+using Lanvetix.Models;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+
+namespace EvdaTo.Mobile.Services
+{
+    public interface ILocationHierarchyService
+    {
+        /// <summary>
+        /// flattenList defaults to true.
+        /// </summary>
+        Task<List<LocationHierarchy>> GetLocationHierarchiesAsync(bool flattenList = true);
+        /// <summary>
+        /// The parameter name includeAnscestors is spelled this way. Named arguments must use that
+        /// spelling.
+        /// </summary>
+        Task<List<LocationHierarchy>> GetAccessibleLocationHierarchiesAsync(string startingLocationHierarchyId = null, bool includeAnscestors = true);
+    }
+}

@@ -1,0 +1,103 @@
+using System;
+using Lanvetix.Models;
+using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
+using EvdaTo.Mobile.Models;
+using EvdaTo.Mobile.Services;
+
+namespace EvdaTo.Mobile.Views
+{
+    [XamlCompilation(XamlCompilationOptions.Compile)]
+    public partial class NavigationBar : ContentView
+    {
+        private readonly ISessionService sessionService;
+
+        public static readonly BindableProperty TitleProperty = BindableProperty.Create(
+            propertyName: "Title",
+            returnType: typeof(string),
+            declaringType: typeof(NavigationBar),
+            defaultValue: string.Empty,
+            defaultBindingMode: BindingMode.OneWay,
+            propertyChanged: OnTitleChanged);
+
+        public NavigationBar()
+        {
+            InitializeComponent();
+            // sessionService must be assigned before RefreshOpenNotifications runs below, since
+            // that method reads its OpenNotifications.
+            this.sessionService = DependencyService.Get<ISessionService>();
+            this.sessionService.PropertyChanged += SessionServiceOnPropertyChanged;
+
+            // Draws the count already cached in the session once, so the badge is correct before
+            // any live event arrives.
+            RefreshOpenNotifications();
+            var signalRService = DependencyService.Get<ISignalRService>();
+            signalRService.NewNotificationReceived += SignalRServiceOnNewNotificationReceived;
+            signalRService.DismissedNotificationReceived += SignalRServiceOnDismissedNotificationReceived;
+
+            // MessagingCenter matches on both the sender type and the message string, so the
+            // publisher must send exactly "NotificationDismissed" as a NotificationService.
+            MessagingCenter.Subscribe<NotificationService>(this, "NotificationDismissed", (notificationService) => { RefreshOpenNotifications(); });
+            MessagingCenter.Subscribe<SessionService>(this, "CachedOpenNotificationsRefreshed", sessionService => RefreshOpenNotifications());
+
+        }
+        
+        private void SignalRServiceOnNewNotificationReceived(object sender, Notification e)
+        {
+            RefreshOpenNotifications();
+        }
+
+        private void SignalRServiceOnDismissedNotificationReceived(object sender, Notification e)
+        {
+            RefreshOpenNotifications();
+        }
+
+        private void SessionServiceOnPropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
+        {
+            // Other session properties are ignored; only a change to the open notifications list
+            // redraws the badge.
+            if (e.PropertyName == nameof(this.sessionService.OpenNotifications))
+            {
+                RefreshOpenNotifications();
+            }
+        }
+
+        public string Title
+        {
+            get => (string)GetValue(TitleProperty);
+            set => SetValue(TitleProperty, value);
+        }
+        
+        private static void OnTitleChanged(BindableObject bindable, object oldValue, object newValue)
+        {
+            ((NavigationBar)bindable).TitleLabel.Text = newValue as string;
+        }
+
+        private void NotificationImage_OnTapped(object sender, EventArgs e)
+        {
+            var navigationView = new NotificationsPage();
+
+            Navigation.PushAsync(navigationView);
+        }
+
+        private void RefreshOpenNotifications()
+        {
+            // Zero hides both the red dot and the count label, e.g. 3 shows "3" and 0 shows
+            // nothing.
+            var notificationCount = this.sessionService.OpenNotifications.Count;
+
+            var hasNotifications = notificationCount > 0;
+
+            OpenNotificationsCountLabel.Text = notificationCount.ToString();
+            OpenNotificationsCountLabel.IsVisible = hasNotifications;
+            OpenNotificationsImage.IsVisible = hasNotifications;
+
+            var pushNotificationService = DependencyService.Get<IPushNotificationService>();
+
+            // The app icon badge always gets the same count as the bar, 0 included.
+            pushNotificationService.BadgeIndicator = notificationCount;
+
+        }
+
+    }
+}
