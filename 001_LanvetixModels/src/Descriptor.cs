@@ -46,6 +46,7 @@ namespace Lanvetix.Models
         ExcursionThreshold = 42,
         RoundingFrequency = 43,
         RoundingWarningThreshold = 44,
-        LastRounded = 45
+        LastRounded = 45,
+        GeoLocation = GeoCoordinate
     }
 }

@@ -9,6 +9,12 @@ namespace Lanvetix.Models
         People,
         Things,
         System,
-        EnvironmentalMonitoring
+        EnvironmentalMonitoring,
+        Unit,
+        Room,
+        Site,
+        SearchArea,
+        Editable,
+        EditReadOnly
     }
 }

@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.Bus.Messages.DeadLetter
+{
+    public enum DeadLetterMessageType
+    {
+    }
+}

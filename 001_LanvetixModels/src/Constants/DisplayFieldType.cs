@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.Constants
+{
+    public enum DisplayFieldType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.Dashboards
+{
+    public enum DashboardType
+    {
+    }
+}

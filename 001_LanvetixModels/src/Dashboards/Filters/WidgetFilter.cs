@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.Dashboards.Filters
+{
+    public enum WidgetFilter
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.History
+{
+    public enum ItemChangeType
+    {
+    }
+}

@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.Reports
+{
+    public enum ReportType
+    {
+    }
+}

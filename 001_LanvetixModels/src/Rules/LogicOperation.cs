@@ -1,0 +1,6 @@
+namespace Lanvetix.Models.Rules
+{
+    public enum LogicOperation
+    {
+    }
+}

@@ -1,0 +1,9 @@
+namespace Lanvetix.Models.Rules
+{
+    public enum RuleConditionType
+    {
+        TransitionCondition,
+        LookUpCondition,
+        ExtendedTransitionCondition
+    }
+}
