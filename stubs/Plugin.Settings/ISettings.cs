@@ -1,0 +1,10 @@
+// Stand-in for Xam.Plugins.Settings' ISettings (Plugin.Settings.Abstractions): the members the app calls.
+namespace Plugin.Settings.Abstractions
+{
+    public interface ISettings
+    {
+        string GetValueOrDefault(string key, string defaultValue, string fileName = null);
+
+        bool AddOrUpdateValue(string key, string value, string fileName = null);
+    }
+}
