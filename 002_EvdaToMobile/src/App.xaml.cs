@@ -116,7 +116,7 @@ namespace EvdaTo.Mobile
                     sessionService = DependencyService.Get<ISessionService>();
                 // Subscriptions are already in place, so any login message raised from here
                 // switches the page.
-                sessionService.Initialize(forceNewSession: false);
+                sessionService.Initialize(destroyExistingSession: false);
 
                 if (sessionService.IsSessionValid())
                 {

@@ -9,7 +9,6 @@ using Microsoft.AppCenter.Crashes;
 using EvdaTo.Mobile.Android.Services;
 using EvdaTo.Mobile.Helpers;
 using EvdaTo.Mobile.Models.Constants;
-using EvdaTo.Mobile.Pages;
 using EvdaTo.Mobile.Services;
 using Xamarin.Essentials;
 using Xamarin.Forms;

@@ -31,8 +31,8 @@
 //   POST customers/{customerId}/rules/notifications {"EntityId","NotificationTypeId"}: no app caller;
 //        creates a notification as the platform's rules would (tests and tries call it).
 // Hub at <server>/hub (SignalRService; token as Bearer or access_token): each connection joins its
-// customer's group, which gets NewNotification and DismissedNotification, each one string holding
-// the Notification as Newtonsoft JSON.
+// user's group; the users a notification is addressed to get NewNotification and
+// DismissedNotification, each one string holding the Notification as Newtonsoft JSON.
 // Sign-in provider (customers with an ExternalProvider): GET/POST /provider/login?companyCode=
 // (a form; redirects to evdato://external-login?token=&userId=&customerId=, or ?error= when
 // refused) and GET/POST /provider/logout (redirects to evdato://external-logout).
@@ -59,7 +59,7 @@ namespace EvdaTo.Server
         public static void Main(string[] args) => ServerStandIn.Start(args).WaitForShutdown();
     }
 
-    /// <summary>The hub: a connection joins its customer's group; the server only sends.</summary>
+    /// <summary>The hub: a connection joins its user's group; the server only sends.</summary>
     public class NotificationHub : Hub
     {
         private readonly Store store;
@@ -71,7 +71,7 @@ namespace EvdaTo.Server
             var session = store.FindSession(ServerStandIn.TokenOf(Context.GetHttpContext()));
             if (session != null)
             {
-                await Groups.AddToGroupAsync(Context.ConnectionId, session.Data.Customer.Id);
+                await Groups.AddToGroupAsync(Context.ConnectionId, session.User.Id);
             }
             await base.OnConnectedAsync();
         }
@@ -319,7 +319,7 @@ namespace EvdaTo.Server
                 });
                 if (dismissed != null)
                 {
-                    await hub.Clients.Group(dismissed.CustomerId).SendAsync("DismissedNotification", Serialize(dismissed));
+                    await hub.Clients.Groups(RecipientIds(ctx, dismissed)).SendAsync("DismissedNotification", Serialize(dismissed));
                 }
                 return result;
             });
@@ -393,7 +393,7 @@ namespace EvdaTo.Server
                 });
                 if (created != null)
                 {
-                    await hub.Clients.Group(created.CustomerId).SendAsync("NewNotification", Serialize(created));
+                    await hub.Clients.Groups(RecipientIds(ctx, created)).SendAsync("NewNotification", Serialize(created));
                 }
                 return result;
             });
@@ -483,12 +483,19 @@ namespace EvdaTo.Server
                 (groupIds == null || groupIds.Count == 0 || e.GroupIds.Any(groupIds.Contains)));
         }
 
-        private static bool IsRecipient(Session s, Notification n)
+        private static bool IsRecipient(Session s, Notification n) => IsRecipient(s.User, n);
+
+        private static bool IsRecipient(User user, Notification n)
         {
-            var groups = s.User.UserCustomer.GroupIds;
-            return n.UserIds.Concat(n.DismissibleUserIds).Any(r => r.Id == s.User.Id) ||
+            var groups = user.UserCustomer.GroupIds;
+            return n.UserIds.Concat(n.DismissibleUserIds).Any(r => r.Id == user.Id) ||
                    n.GroupIds.Concat(n.DismissibleGroupIds).Any(r => groups.Contains(r.Id));
         }
+
+        /// <summary>The hub groups (one per user) of the users a notification is addressed to.</summary>
+        private static List<string> RecipientIds(HttpContext ctx, Notification n) =>
+            ctx.RequestServices.GetRequiredService<Store>().FindSession(TokenOf(ctx)).Data.Users
+                .Where(u => IsRecipient(u, n)).Select(u => u.Id).ToList();
 
         private static double Number(object value) =>
             value == null ? 0 : Convert.ToDouble(value, System.Globalization.CultureInfo.InvariantCulture);

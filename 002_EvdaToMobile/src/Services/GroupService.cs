@@ -99,7 +99,7 @@ namespace EvdaTo.Mobile.Services
             
             // Get list of all LocationHierarchies (flattened) for the provided starting location hierarchy
             var allLocationHierarchies =
-                await locationHierarchyService.GetAccessibleLocationHierarchiesAsync(startingLocationHierarchyId, withAncestors: true);
+                await locationHierarchyService.GetAccessibleLocationHierarchiesAsync(startingLocationHierarchyId, includeAnscestors: true);
             // Ancestors are requested too, so groups attached to areas above the starting one are
             // kept.
             var accessibleLocationHierarchyIds = allLocationHierarchies.Select(l => l.Id).ToList();

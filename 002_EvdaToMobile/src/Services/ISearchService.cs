@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Threading.Tasks;
 using EvdaTo.Mobile.Models;
 using EvdaTo.Mobile.Models.Search;
+using SearchRequest = EvdaTo.Mobile.Models.Search.SearchRequest;
 
 namespace EvdaTo.Mobile.Services
 {

@@ -1,5 +1,5 @@
 using Acr.UserDialogs;
-using FFImageLoading;
+using JetBrains.Annotations;
 using Lanvetix.Models;
 using Microsoft.AspNetCore.SignalR.Client;
 using Newtonsoft.Json;
@@ -15,7 +15,6 @@ using Xamarin.Essentials;
 using Xamarin.Forms;
 using EvdaTo.Mobile.Helpers;
 using EvdaTo.Mobile.Models.Exceptions;
-using EvdaTo.Mobile.Pages;
 
 namespace EvdaTo.Mobile.Services
 {

@@ -3,11 +3,13 @@ namespace EvdaTo.Mobile.ViewModels
     using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
+    using System.Linq;
     using System.Windows.Input;
 
     using Xamarin.Forms;
 
     using Lanvetix.Models;
+    using Lanvetix.Models.Extensions;
 
     using EvdaTo.Mobile.Extensions;
     using EvdaTo.Mobile.Models;
@@ -124,7 +126,7 @@ namespace EvdaTo.Mobile.ViewModels
                         break;
 
                     case "Dismiss":
-                        await DependencyService.Get<INotificationService>().DismissNotificationAsync(notification.Id);
+                        await DependencyService.Get<INotificationService>().DismissNotificationAsync(notification.Id, null);
 
                         // Reloads whichever list is currently showing, so the dismissed item
                         // leaves the open list.
@@ -161,12 +163,12 @@ namespace EvdaTo.Mobile.ViewModels
 
                             var entity = await entityModelService.GetEntityAsync(entityId);
 
-                            var locationString = entity.FindFieldByDescriptor(Descriptor.GeoLocation)?.Value?.ToString();
+                            var locationString = entity.GetFieldsByDescriptors(Descriptor.GeoLocation).FirstOrDefault()?.Value?.ToString();
                             // An entity without a geolocation field, or with an empty value, gets
                             // a message instead of an empty map.
                             if (locationString == null)
                             {
-                                toastService.ShowLongMessage("", "The selected item does not have a map location.");
+                                toastService.ShowLongMessage("", "The selected item does not have a map location.", false);
                                 return;
                             }
 

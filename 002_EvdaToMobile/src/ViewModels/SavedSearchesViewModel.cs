@@ -13,6 +13,7 @@ namespace EvdaTo.Mobile.ViewModels
     using EvdaTo.Mobile.Models.Search;
     using EvdaTo.Mobile.Services;
     using EvdaTo.Mobile.Views;
+    using SearchRequest = EvdaTo.Mobile.Models.Search.SearchRequest;
 
     /// <summary>
     /// View model for saved searches, which runs a saved search by rebuilding its request from the

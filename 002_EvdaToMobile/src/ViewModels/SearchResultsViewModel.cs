@@ -10,6 +10,7 @@ using Xamarin.Forms;
 using EvdaTo.Mobile.Models;
 using EvdaTo.Mobile.Models.Search;
 using EvdaTo.Mobile.Services;
+using SearchRequest = EvdaTo.Mobile.Models.Search.SearchRequest;
 
 namespace EvdaTo.Mobile.ViewModels
 {

@@ -49,24 +49,24 @@ namespace EvdaTo.Mobile.Views
             {
                 switch (id)
                 {
-                    case (int) MasterMenuItem.Search:
+                    case (int) PageType.Search:
                         this.menuPages.Add(id, new NavigationPage(new SearchPage()));
                         break;
-                    case (int) MasterMenuItem.Map:
+                    case (int) PageType.MapSearch:
                         this.menuPages.Add(id, new NavigationPage(new MapSearchPage()));
                         break;
-                    case (int) MasterMenuItem.Notifications:
+                    case (int) PageType.Notifications:
                         this.menuPages.Add(id, new NavigationPage(new NotificationsPage()));
                         break;
-                    case (int) MasterMenuItem.Profile:
+                    case (int) PageType.Profile:
                         this.menuPages.Add(id, new NavigationPage(new ProfilePage()));
                         break;
-                    case (int) MasterMenuItem.About:
+                    case (int) PageType.About:
                         this.menuPages.Add(id, new NavigationPage(new AboutPage()));
                         break;
                     // Logout returns before the lookup below, so nothing is cached for it and the
                     // drawer stays open.
-                    case (int) MasterMenuItem.Logout:
+                    case (int) PageType.Login:
                         await this.authenticationService.LogoutAsync();
                         return;
                 }
