@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Reflection;
+using System.Threading.Tasks;
 using Microsoft.AppCenter;
 using Microsoft.AppCenter.Analytics;
 using Microsoft.AppCenter.Crashes;
@@ -149,6 +150,12 @@ namespace EvdaTo.Mobile
 
             INotificationService notificationService = DependencyService.Get<INotificationService>();
             notificationService.GetOpenNotificationsAsync(true);
+
+            // Sign-in connects the hub; a restored session (or one whose hub dropped while away)
+            // is connected here. A failure is only logged, so no unobserved task signs the user out.
+            ISignalRService signalRService = DependencyService.Get<ISignalRService>();
+            signalRService.ConnectAsync().ContinueWith(t => Debug.WriteLine($"Hub connect: {t.Exception?.GetBaseException().Message}"),
+                TaskContinuationOptions.OnlyOnFaulted);
 
             IPushNotificationService pushNotificationService = DependencyService.Get<IPushNotificationService>();
             pushNotificationService.CancelAllPushNotifications();

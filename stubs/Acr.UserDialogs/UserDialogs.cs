@@ -1,16 +1,11 @@
 // Stand-in for Acr.UserDialogs: the loading indicator. It shows from Loading() until the returned
-// IDisposable is disposed; IsLoading and LoadingShownCount let the stand-in phone and tests see it.
+// IDisposable is disposed; IsLoading and LoadingShownCount let tests see it.
 using System;
 using System.Threading;
 
 namespace Acr.UserDialogs
 {
-    public interface IUserDialogs
-    {
-        IDisposable Loading(string title = null);
-    }
-
-    public class UserDialogs : IUserDialogs
+    public class UserDialogs
     {
         static Func<object> topActivityFactory;
         static int loadingCount;
@@ -19,9 +14,9 @@ namespace Acr.UserDialogs
         /// <summary>Called from the first activity: the factory gives the activity dialogs attach to.</summary>
         public static void Init(Func<object> topActivityFactory) => UserDialogs.topActivityFactory = topActivityFactory;
 
-        static readonly IUserDialogs instance = new UserDialogs();
+        static readonly UserDialogs instance = new UserDialogs();
 
-        public static IUserDialogs Instance =>
+        public static UserDialogs Instance =>
             topActivityFactory == null ? throw new InvalidOperationException("UserDialogs.Init must be called from the first activity.") : instance;
 
         /// <summary>Stand-in only: a loading indicator is showing now.</summary>
@@ -30,7 +25,7 @@ namespace Acr.UserDialogs
         /// <summary>Stand-in only: how many times a loading indicator has been shown.</summary>
         public static int LoadingShownCount => Volatile.Read(ref loadingShownCount);
 
-        public IDisposable Loading(string title = null)
+        public IDisposable Loading()
         {
             if (topActivityFactory() == null)
                 throw new InvalidOperationException("No activity to show the loading indicator on.");

@@ -2,7 +2,6 @@
 // the notification manager, channels and pending intents, and the process importance MainActivity,
 // PushNotificationService and ToastService read. What a phone would show or do is kept on Android.Phone.
 using System;
-using System.Collections.Generic;
 using Android.Content;
 using Android.Content.Res;
 using Android.OS;
@@ -48,15 +47,13 @@ namespace Android.App
     {
         public Resources Resources { get; } = new Resources();
 
-        /// <summary>True once Finish was called.</summary>
-        public bool IsFinishing { get; private set; }
-
         protected virtual void OnCreate(Bundle savedInstanceState) { }
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
 
-        public void Finish() => IsFinishing = true;
+        /// <summary>The stand-in phone has Play services, so nothing calls this here.</summary>
+        public void Finish() { }
 
         internal void PerformCreate(Bundle bundle) => OnCreate(bundle);
         internal void PerformStart() => OnStart();
@@ -71,10 +68,7 @@ namespace Android.App
     public enum Importance
     {
         Foreground = 100,
-        Visible = 200,
-        Service = 300,
-        Cached = 400,
-        Gone = 1000
+        Cached = 400
     }
 
     public class ActivityManager
@@ -91,39 +85,24 @@ namespace Android.App
 
     public enum NotificationImportance
     {
-        None = 0,
-        Min = 1,
-        Low = 2,
-        Default = 3,
-        High = 4,
-        Max = 5
+        Default = 3
     }
 
+    /// <summary>The shade here has no per-channel settings, so nothing of a channel is kept.</summary>
     public class NotificationChannel
     {
         public NotificationChannel(string id, string name, NotificationImportance importance)
         {
-            Id = id;
-            Name = name;
-            Importance = importance;
         }
 
-        public string Id { get; }
-        public string Name { get; }
-        public NotificationImportance Importance { get; }
         public string Description { get; set; }
     }
 
-    /// <summary>A built notification, as NotificationCompat.Builder leaves it.</summary>
+    /// <summary>A built notification: what the shade shows of it.</summary>
     public class Notification
     {
-        public string ChannelId { get; internal set; }
         public string Title { get; internal set; }
         public string Text { get; internal set; }
-        public int SmallIcon { get; internal set; }
-        public bool AutoCancel { get; internal set; }
-        public bool ShowWhen { get; internal set; }
-        public PendingIntent ContentIntent { get; internal set; }
     }
 
     /// <summary>Posts to and cancels from the phone's notification shade (Android.Phone.Notifications).</summary>
@@ -133,7 +112,9 @@ namespace Android.App
 
         public static NotificationManager FromContext(Context context) => Instance;
 
-        public void CreateNotificationChannel(NotificationChannel channel) => Phone.AddChannel(channel);
+        public void CreateNotificationChannel(NotificationChannel channel)
+        {
+        }
 
         public void Notify(int id, Notification notification) => Phone.Post(id, notification);
 
@@ -145,37 +126,13 @@ namespace Android.App
     [Flags]
     public enum PendingIntentFlags
     {
-        OneShot = 0x40000000,
-        NoCreate = 0x20000000,
-        CancelCurrent = 0x10000000,
-        UpdateCurrent = 0x08000000,
-        Immutable = 0x04000000
+        UpdateCurrent = 0x08000000
     }
 
-    /// <summary>
-    /// One pending intent per target and request code, as Android keeps them: UpdateCurrent puts the
-    /// new intent's extras into the existing one.
-    /// </summary>
+    /// <summary>What a tap on a notification would send; nothing taps one here, so nothing is kept.</summary>
     public class PendingIntent
     {
-        internal static readonly Dictionary<(Type, int), PendingIntent> Existing = new Dictionary<(Type, int), PendingIntent>();
-
-        PendingIntent(Intent intent) => Intent = intent;
-
-        /// <summary>Stand-in only: the intent that a tap would send.</summary>
-        public Intent Intent { get; private set; }
-
-        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags)
-        {
-            lock (Existing)
-            {
-                var key = (intent.ComponentType, requestCode);
-                if (!Existing.TryGetValue(key, out var pending) || flags.HasFlag(PendingIntentFlags.CancelCurrent))
-                    Existing[key] = pending = new PendingIntent(intent);
-                else if (flags.HasFlag(PendingIntentFlags.UpdateCurrent))
-                    pending.Intent = intent;
-                return pending;
-            }
-        }
+        public static PendingIntent GetActivity(Context context, int requestCode, Intent intent, PendingIntentFlags flags) =>
+            new PendingIntent();
     }
 }

@@ -1,7 +1,6 @@
 // Stand-in for Android.Content, Android.Content.PM and Android.Content.Res (Android SDK): contexts,
 // intents, the activity's configuration (night mode comes from Android.Phone.NightMode).
 using System;
-using System.Collections.Generic;
 
 namespace Android.Content
 {
@@ -16,35 +15,20 @@ namespace Android.Content
     [Flags]
     public enum ActivityFlags
     {
-        ClearTop = 0x04000000,
-        NewTask = 0x10000000,
-        SingleTop = 0x20000000
+        ClearTop = 0x04000000
     }
 
+    /// <summary>Only a notification's tap would send one (Android.App.PendingIntent), and nothing taps
+    /// here, so nothing of it is kept.</summary>
     public class Intent
     {
-        public Intent(Context packageContext, Type type) => ComponentType = type;
-
-        /// <summary>Stand-in only: the activity class the intent starts.</summary>
-        public Type ComponentType { get; }
-
-        public ActivityFlags Flags { get; private set; }
-
-        readonly Dictionary<string, string> extras = new Dictionary<string, string>();
-
-        public Intent PutExtra(string name, string value)
+        public Intent(Context packageContext, Type type)
         {
-            extras[name] = value;
-            return this;
         }
 
-        public string GetStringExtra(string name) => extras.TryGetValue(name, out var value) ? value : null;
+        public Intent PutExtra(string name, string value) => this;
 
-        public Intent AddFlags(ActivityFlags flags)
-        {
-            Flags |= flags;
-            return this;
-        }
+        public Intent AddFlags(ActivityFlags flags) => this;
     }
 }
 
@@ -63,14 +47,13 @@ namespace Android.Content.Res
     [Flags]
     public enum UiMode
     {
-        TypeNormal = 0x01,
         NightNo = 0x10,
         NightYes = 0x20
     }
 
     public class Configuration
     {
-        public UiMode UiMode => UiMode.TypeNormal | (Phone.NightMode ? UiMode.NightYes : UiMode.NightNo);
+        public UiMode UiMode => Phone.NightMode ? UiMode.NightYes : UiMode.NightNo;
     }
 
     public class Resources

@@ -22,8 +22,6 @@ namespace Xamarin.Forms
 {
     public static class Forms
     {
-        public static bool IsInitialized { get; private set; }
-
         public static void Init(Context activity, Bundle bundle)
         {
             Device.PlatformServices = new StandInPlatformServices();
@@ -31,7 +29,6 @@ namespace Xamarin.Forms
             Device.SetIdiom(TargetIdiom.Phone);
             DependencyService.Register<ISystemResourcesProvider, StandInSystemResourcesProvider>();
             Android.Phone.ListenForDialogs();
-            IsInitialized = true;
         }
 
         sealed class StandInSystemResourcesProvider : ISystemResourcesProvider
@@ -142,11 +139,6 @@ namespace Xamarin.Forms.Platform.Android
 
         public static int TabLayoutResource { get; set; }
         public static int ToolbarResource { get; set; }
-
-        protected override void OnCreate(Bundle savedInstanceState)
-        {
-            base.OnCreate(savedInstanceState);
-        }
 
         /// <summary>Shows the application's MainPage and tracks the pages it shows from then on.</summary>
         protected void LoadApplication(Application application)

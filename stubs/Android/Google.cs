@@ -1,7 +1,7 @@
 // Stand-in for AndroidX.Core.App (NotificationCompat), Firebase.Iid, Firebase.Messaging and
 // Android.Gms.Common (Google Play services): the notification builder, the phone's push token, the
 // messaging service base Firebase delivers messages to (Android.Phone.DeliverPushMessage) and Play
-// services' answer (Android.Phone.PlayServicesResult).
+// services' answer (available).
 using System.Collections.Generic;
 using Android.App;
 using Android.Content;
@@ -14,14 +14,17 @@ namespace AndroidX.Core.App
         {
             readonly Notification notification = new Notification();
 
-            public Builder(Context context, string channelId) => notification.ChannelId = channelId;
+            public Builder(Context context, string channelId)
+            {
+            }
 
             public Builder SetContentTitle(string title) { notification.Title = title; return this; }
             public Builder SetContentText(string text) { notification.Text = text; return this; }
-            public Builder SetSmallIcon(int icon) { notification.SmallIcon = icon; return this; }
-            public Builder SetAutoCancel(bool autoCancel) { notification.AutoCancel = autoCancel; return this; }
-            public Builder SetShowWhen(bool show) { notification.ShowWhen = show; return this; }
-            public Builder SetContentIntent(PendingIntent intent) { notification.ContentIntent = intent; return this; }
+            // The shade here shows a notification's title and text only.
+            public Builder SetSmallIcon(int icon) => this;
+            public Builder SetAutoCancel(bool autoCancel) => this;
+            public Builder SetShowWhen(bool show) => this;
+            public Builder SetContentIntent(PendingIntent intent) => this;
 
             public Notification Build() => notification;
         }
@@ -70,30 +73,18 @@ namespace Android.Gms.Common
     public static class ConnectionResult
     {
         public const int Success = 0;
-        public const int ServiceMissing = 1;
-        public const int ServiceVersionUpdateRequired = 2;
-        public const int ServiceDisabled = 3;
-        public const int ServiceInvalid = 9;
     }
 
+    /// <summary>The stand-in phone has Play services, so the answer is always Success.</summary>
     public class GoogleApiAvailability
     {
         public static GoogleApiAvailability Instance { get; } = new GoogleApiAvailability();
 
-        public int IsGooglePlayServicesAvailable(Context context) => Android.Phone.PlayServicesResult;
+        public int IsGooglePlayServicesAvailable(Context context) => ConnectionResult.Success;
 
-        public bool IsUserResolvableError(int errorCode) =>
-            errorCode == ConnectionResult.ServiceMissing || errorCode == ConnectionResult.ServiceVersionUpdateRequired
-            || errorCode == ConnectionResult.ServiceDisabled;
+        // Missing (1), an update required (2) and disabled (3) are what the user can mend.
+        public bool IsUserResolvableError(int errorCode) => errorCode is 1 or 2 or 3;
 
-        public string GetErrorString(int errorCode) => errorCode switch
-        {
-            ConnectionResult.Success => "SUCCESS",
-            ConnectionResult.ServiceMissing => "SERVICE_MISSING",
-            ConnectionResult.ServiceVersionUpdateRequired => "SERVICE_VERSION_UPDATE_REQUIRED",
-            ConnectionResult.ServiceDisabled => "SERVICE_DISABLED",
-            ConnectionResult.ServiceInvalid => "SERVICE_INVALID",
-            _ => "UNKNOWN_ERROR_CODE(" + errorCode + ")"
-        };
+        public string GetErrorString(int errorCode) => "Play services error " + errorCode;
     }
 }

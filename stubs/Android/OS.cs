@@ -12,20 +12,15 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
-        N = 24,
-        NMr1 = 25,
-        O = 26,
-        OMr1 = 27,
-        P = 28,
-        Q = 29,
         R = 30
     }
 
     public static class Build
     {
+        /// <summary>The stand-in phone runs Android 11 (API 30).</summary>
         public static class VERSION
         {
-            public static BuildVersionCodes SdkInt => (BuildVersionCodes)Phone.SdkVersion;
+            public static BuildVersionCodes SdkInt => BuildVersionCodes.R;
         }
     }
 }
@@ -56,17 +51,11 @@ namespace Android.Widget
 
     public class Toast
     {
-        Toast(string text, ToastLength duration)
-        {
-            Text = text;
-            Duration = duration;
-        }
+        Toast(string text) => Text = text;
 
         public string Text { get; }
-        public ToastLength Duration { get; }
 
-        public static Toast MakeText(Android.Content.Context context, string text, ToastLength duration) =>
-            new Toast(text, duration);
+        public static Toast MakeText(Android.Content.Context context, string text, ToastLength duration) => new Toast(text);
 
         /// <summary>Shown on the phone: recorded in Android.Phone.Toasts.</summary>
         public void Show() => Phone.Show(this);
@@ -77,13 +66,6 @@ namespace Android.Net
 {
     public class Uri
     {
-        readonly string value;
-
-        Uri(string value) => this.value = value;
-
-        public static Uri Parse(string uriString) => new Uri(uriString);
-
-        public override string ToString() => value;
     }
 }
 
@@ -91,27 +73,21 @@ namespace Android.Media
 {
     public enum RingtoneType
     {
-        Ringtone = 1,
-        Notification = 2,
-        Alarm = 4
+        Notification = 2
     }
 
     public class Ringtone
     {
-        internal Ringtone(Android.Net.Uri uri) => Uri = uri;
-
-        public Android.Net.Uri Uri { get; }
-
         /// <summary>Played on the phone: recorded in Android.Phone.RingtonesPlayed.</summary>
         public void Play() => Phone.Play(this);
     }
 
+    /// <summary>The stand-in phone has one tone of each type, so the uri names nothing more.</summary>
     public static class RingtoneManager
     {
-        public static Android.Net.Uri GetDefaultUri(RingtoneType type) =>
-            Android.Net.Uri.Parse("content://settings/system/" + (type == RingtoneType.Notification ? "notification_sound" : type.ToString().ToLowerInvariant()));
+        public static Android.Net.Uri GetDefaultUri(RingtoneType type) => new Android.Net.Uri();
 
-        public static Ringtone GetRingtone(Android.Content.Context context, Android.Net.Uri uri) => new Ringtone(uri);
+        public static Ringtone GetRingtone(Android.Content.Context context, Android.Net.Uri uri) => new Ringtone();
     }
 }
 
@@ -122,7 +98,6 @@ namespace Android.Runtime
         public RaiseThrowableEventArgs(Exception exception) => Exception = exception;
 
         public Exception Exception { get; }
-        public bool Handled { get; set; }
     }
 
     public static class AndroidEnvironment
@@ -130,12 +105,8 @@ namespace Android.Runtime
         /// <summary>Raised for an exception nothing caught on the app's threads (Android.Phone.RaiseUnhandledException).</summary>
         public static event EventHandler<RaiseThrowableEventArgs> UnhandledExceptionRaiser;
 
-        internal static bool Raise(Exception exception)
-        {
-            var args = new RaiseThrowableEventArgs(exception);
-            UnhandledExceptionRaiser?.Invoke(null, args);
-            return args.Handled;
-        }
+        internal static void Raise(Exception exception) =>
+            UnhandledExceptionRaiser?.Invoke(null, new RaiseThrowableEventArgs(exception));
 
         internal static void Clear() => UnhandledExceptionRaiser = null;
     }
@@ -145,7 +116,6 @@ namespace Android.Webkit
 {
     public interface IValueCallback
     {
-        void OnReceiveValue(object value);
     }
 
     /// <summary>The WebView's cookie store; clearing it is recorded in Android.Phone.CookiesCleared.</summary>
@@ -153,11 +123,7 @@ namespace Android.Webkit
     {
         public static CookieManager Instance { get; } = new CookieManager();
 
-        public void RemoveAllCookies(IValueCallback callback)
-        {
-            Phone.ClearCookies();
-            callback?.OnReceiveValue(true);
-        }
+        public void RemoveAllCookies(IValueCallback callback) => Phone.ClearCookies();
 
         public void Flush()
         {

@@ -1,9 +1,9 @@
 // Stand-in for the phone itself and its user: Android's main thread (a single thread with its own
 // synchronization context, as the Android looper is), the launcher, the screen (the Xamarin.Forms
 // pages the app shows and the dialogs waiting for a tap), the notification shade, toasts and
-// sounds, the WebView's cookie store, Firebase's deliveries, and the settings a user or device has
-// (foreground, night mode, SDK version, Play services, network). Tests and the launcher drive the
-// app through it; Reset() is a fresh phone (and a fresh app process).
+// sounds, the WebView's cookie store, Firebase's deliveries, and what the user sets (foreground,
+// night mode, the network). Tests and the launcher drive the app through it; Reset() is a fresh
+// phone (and a fresh app process).
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -15,13 +15,12 @@ using Android.App;
 using Android.Media;
 using Android.Widget;
 using Firebase.Messaging;
-using Xamarin.Essentials;
 using Xamarin.Forms;
 using Xamarin.Forms.Internals;
 
 namespace Android
 {
-    public enum DialogKind
+    enum DialogKind
     {
         Alert,
         ActionSheet,
@@ -31,41 +30,36 @@ namespace Android
     /// <summary>An alert, action sheet or prompt on the screen, waiting for the user.</summary>
     public sealed class Dialog
     {
+        readonly DialogKind kind;
+        readonly string accept;
+        readonly string initialValue;
         readonly Action<string> answer;
 
-        Dialog(Page page, DialogKind kind, string title, string message, string accept, string cancel,
-            IEnumerable<string> buttons, Action<string> answer)
+        Dialog(DialogKind kind, string title, string message, string accept, IEnumerable<string> buttons, Action<string> answer,
+            string initialValue = null)
         {
-            Page = page;
-            Kind = kind;
+            this.kind = kind;
             Title = title;
             Message = message;
-            Accept = accept;
-            Cancel = cancel;
+            this.accept = accept;
             Buttons = buttons.Where(b => b != null).ToList();
             this.answer = answer;
+            this.initialValue = initialValue;
         }
 
-        internal Dialog(Page page, AlertArguments a)
-            : this(page, DialogKind.Alert, a.Title, a.Message, a.Accept, a.Cancel, new[] { a.Accept, a.Cancel },
+        internal Dialog(AlertArguments a)
+            : this(DialogKind.Alert, a.Title, a.Message, a.Accept, new[] { a.Accept, a.Cancel },
                 b => a.SetResult(b != null && b == a.Accept)) { }
 
-        internal Dialog(Page page, ActionSheetArguments a)
-            : this(page, DialogKind.ActionSheet, a.Title, null, null, a.Cancel,
+        internal Dialog(ActionSheetArguments a)
+            : this(DialogKind.ActionSheet, a.Title, null, null,
                 new[] { a.Destruction }.Concat(a.Buttons ?? Enumerable.Empty<string>()).Concat(new[] { a.Cancel }), a.SetResult) { }
 
-        internal Dialog(Page page, PromptArguments a)
-            : this(page, DialogKind.Prompt, a.Title, a.Message, a.Accept, a.Cancel, new[] { a.Accept, a.Cancel }, a.SetResult)
-            => InitialValue = a.InitialValue;
+        internal Dialog(PromptArguments a)
+            : this(DialogKind.Prompt, a.Title, a.Message, a.Accept, new[] { a.Accept, a.Cancel }, a.SetResult, a.InitialValue) { }
 
-        public Page Page { get; }
-        public DialogKind Kind { get; }
         public string Title { get; }
         public string Message { get; }
-        public string Accept { get; }
-        public string Cancel { get; }
-        /// <summary>Prompt only: the text the entry starts with.</summary>
-        public string InitialValue { get; }
         /// <summary>What can be tapped, top to bottom (an action sheet's destruction first, cancel last).</summary>
         public IReadOnlyList<string> Buttons { get; }
 
@@ -75,13 +69,13 @@ namespace Android
         {
             if (!Buttons.Contains(button))
                 throw new ArgumentException($"No button '{button}' on {this}");
-            Answer(Kind == DialogKind.Prompt ? (button == Accept ? InitialValue ?? "" : null) : button);
+            Answer(kind == DialogKind.Prompt ? (button == accept ? initialValue ?? "" : null) : button);
         }
 
         /// <summary>Prompt only: types the text and taps Accept.</summary>
         public void Enter(string text)
         {
-            if (Kind != DialogKind.Prompt)
+            if (kind != DialogKind.Prompt)
                 throw new InvalidOperationException($"Not a prompt: {this}");
             Answer(text);
         }
@@ -95,7 +89,7 @@ namespace Android
             answer(value);
         }
 
-        public override string ToString() => $"{Kind} '{Title}': {Message} [{string.Join(" | ", Buttons)}]";
+        public override string ToString() => $"{kind} '{Title}': {Message} [{string.Join(" | ", Buttons)}]";
     }
 
     public static class Phone
@@ -109,7 +103,6 @@ namespace Android
         static readonly List<Toast> toasts = new List<Toast>();
         static readonly Dictionary<int, Notification> notifications = new Dictionary<int, Notification>();
         static readonly List<Notification> cancelledNotifications = new List<Notification>();
-        static readonly List<NotificationChannel> channels = new List<NotificationChannel>();
         static readonly List<Ringtone> ringtones = new List<Ringtone>();
         static int cookiesCleared;
         static FirebaseMessagingService messagingService;
@@ -117,24 +110,20 @@ namespace Android
 
         public static readonly TimeSpan DefaultTimeout = TimeSpan.FromSeconds(15);
 
-        #region The user's and the device's settings
+        #region The phone's state
 
-        /// <summary>Whether the app is in front (SendToBackground/BringToFront also set it).</summary>
-        public static bool InForeground { get; set; } = true;
+        /// <summary>Whether the app is in front (set by SendToBackground/BringToFront).</summary>
+        public static bool InForeground { get; private set; } = true;
         /// <summary>The system's dark theme: Configuration.UiMode has NightYes.</summary>
         public static bool NightMode { get; set; }
-        /// <summary>Build.VERSION.SdkInt.</summary>
-        public static int SdkVersion { get; set; } = 30;
-        /// <summary>GoogleApiAvailability's answer (an Android.Gms.Common.ConnectionResult value).</summary>
-        public static int PlayServicesResult { get; set; }
         /// <summary>The phone's Firebase push token.</summary>
-        public static string PushToken { get; set; } = NewToken();
+        public static string PushToken { get; private set; } = NewToken();
 
         /// <summary>The network; a change raises Xamarin.Essentials' ConnectivityChanged.</summary>
-        public static NetworkAccess NetworkAccess
+        public static Xamarin.Essentials.NetworkAccess NetworkAccess
         {
-            get => Connectivity.NetworkAccess;
-            set => Connectivity.SetNetworkAccess(value);
+            get => Xamarin.Essentials.Connectivity.NetworkAccess;
+            set => Xamarin.Essentials.Connectivity.SetNetworkAccess(value);
         }
 
         #endregion
@@ -188,8 +177,8 @@ namespace Android
         }
 
         /// <summary>Raises AndroidEnvironment.UnhandledExceptionRaiser as Android does for an uncaught
-        /// exception; what a handler throws reaches the caller. Returns whether a handler handled it.</summary>
-        public static bool RaiseUnhandledException(Exception exception) => Android.Runtime.AndroidEnvironment.Raise(exception);
+        /// exception; what a handler throws reaches the caller.</summary>
+        public static void RaiseUnhandledException(Exception exception) => Android.Runtime.AndroidEnvironment.Raise(exception);
 
         sealed class MainLooper : SynchronizationContext
         {
@@ -248,7 +237,10 @@ namespace Android
                 return a;
             }, TimeSpan.FromMinutes(1));
             if (!tokenDelivered)
-                DeliverNewToken(PushToken);
+            {
+                tokenDelivered = true;
+                MessagingService().OnNewToken(PushToken);
+            }
             return activity;
         }
 
@@ -378,9 +370,9 @@ namespace Android
             MessagingCenter.Unsubscribe<Page, AlertArguments>(DialogSubscriber, Page.AlertSignalName);
             MessagingCenter.Unsubscribe<Page, ActionSheetArguments>(DialogSubscriber, Page.ActionSheetSignalName);
             MessagingCenter.Unsubscribe<Page, PromptArguments>(DialogSubscriber, Page.PromptSignalName);
-            MessagingCenter.Subscribe<Page, AlertArguments>(DialogSubscriber, Page.AlertSignalName, (p, a) => Add(new Dialog(p, a)));
-            MessagingCenter.Subscribe<Page, ActionSheetArguments>(DialogSubscriber, Page.ActionSheetSignalName, (p, a) => Add(new Dialog(p, a)));
-            MessagingCenter.Subscribe<Page, PromptArguments>(DialogSubscriber, Page.PromptSignalName, (p, a) => Add(new Dialog(p, a)));
+            MessagingCenter.Subscribe<Page, AlertArguments>(DialogSubscriber, Page.AlertSignalName, (_, a) => Add(new Dialog(a)));
+            MessagingCenter.Subscribe<Page, ActionSheetArguments>(DialogSubscriber, Page.ActionSheetSignalName, (_, a) => Add(new Dialog(a)));
+            MessagingCenter.Subscribe<Page, PromptArguments>(DialogSubscriber, Page.PromptSignalName, (_, a) => Add(new Dialog(a)));
         }
 
         static void Add(Dialog dialog)
@@ -408,8 +400,6 @@ namespace Android
         /// <summary>Notifications that were removed from the shade by Cancel or CancelAll, in order.</summary>
         public static IReadOnlyList<Notification> CancelledNotifications { get { lock (Sync) return cancelledNotifications.ToList(); } }
 
-        public static IReadOnlyList<NotificationChannel> NotificationChannels { get { lock (Sync) return channels.ToList(); } }
-
         public static IReadOnlyList<Ringtone> RingtonesPlayed { get { lock (Sync) return ringtones.ToList(); } }
 
         /// <summary>How many times the WebView's cookies were cleared.</summary>
@@ -418,15 +408,6 @@ namespace Android
         internal static void Show(Toast toast) { lock (Sync) toasts.Add(toast); }
         internal static void Play(Ringtone ringtone) { lock (Sync) ringtones.Add(ringtone); }
         internal static void ClearCookies() { lock (Sync) cookiesCleared++; }
-
-        internal static void AddChannel(NotificationChannel channel)
-        {
-            lock (Sync)
-            {
-                channels.RemoveAll(c => c.Id == channel.Id);
-                channels.Add(channel);
-            }
-        }
 
         internal static void Post(int id, Notification notification)
         {
@@ -458,14 +439,6 @@ namespace Android
         /// service (OnMessageReceived on this thread, not the main thread).</summary>
         public static void DeliverPushMessage(IDictionary<string, string> data, string from = "stand-in-sender") =>
             MessagingService().OnMessageReceived(new RemoteMessage(data, from));
-
-        /// <summary>Firebase issues a new token to the app (OnNewToken).</summary>
-        public static void DeliverNewToken(string token)
-        {
-            PushToken = token;
-            tokenDelivered = true;
-            MessagingService().OnNewToken(token);
-        }
 
         /// <summary>Android keeps one instance of the service the manifest declares for MESSAGING_EVENT.</summary>
         static FirebaseMessagingService MessagingService()
@@ -506,22 +479,17 @@ namespace Android
                 toasts.Clear();
                 notifications.Clear();
                 cancelledNotifications.Clear();
-                channels.Clear();
                 ringtones.Clear();
                 cookiesCleared = 0;
                 messagingService = null;
                 tokenDelivered = false;
             }
-            lock (PendingIntent.Existing)
-                PendingIntent.Existing.Clear();
             Android.Runtime.AndroidEnvironment.Clear();
             Activity = null;
             InForeground = true;
             NightMode = false;
-            SdkVersion = 30;
-            PlayServicesResult = Android.Gms.Common.ConnectionResult.Success;
             PushToken = NewToken();
-            NetworkAccess = NetworkAccess.Internet;
+            NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
         }
     }
 }

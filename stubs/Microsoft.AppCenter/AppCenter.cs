@@ -47,7 +47,7 @@ namespace Microsoft.AppCenter.Crashes
         }
 
         /// <summary>Recorded only once Crashes has been started through AppCenter.Start.</summary>
-        public static void TrackError(Exception exception, IDictionary<string, string> properties = null)
+        public static void TrackError(Exception exception)
         {
             if (!AppCenter.StartedServices.Contains(typeof(Crashes)))
                 return;

@@ -9,26 +9,11 @@ using Xamarin.Essentials;
 
 namespace MonkeyCache.FileStore
 {
-    public interface IBarrel
-    {
-        void Add<T>(string key, T data, TimeSpan expireIn);
-
-        /// <summary>The stored data, expired or not; default when the key is absent.</summary>
-        T Get<T>(string key);
-
-        bool Exists(string key);
-
-        /// <summary>True when the entry has expired or is absent.</summary>
-        bool IsExpired(string key);
-
-        void EmptyAll();
-    }
-
-    public class Barrel : IBarrel
+    public class Barrel
     {
         public static string ApplicationId { get; set; }
 
-        public static IBarrel Current { get; } = new Barrel();
+        public static Barrel Current { get; } = new Barrel();
 
         class Entry
         {
@@ -70,6 +55,7 @@ namespace MonkeyCache.FileStore
                 File.WriteAllText(FilePath(key), JsonConvert.SerializeObject(entry));
         }
 
+        /// <summary>The stored data, expired or not; default when the key is absent.</summary>
         public T Get<T>(string key)
         {
             lock (sync)
@@ -85,6 +71,7 @@ namespace MonkeyCache.FileStore
                 return File.Exists(FilePath(key));
         }
 
+        /// <summary>True when the entry has expired or is absent.</summary>
         public bool IsExpired(string key)
         {
             lock (sync)

@@ -1,6 +1,6 @@
 // Stand-in for Xam.Plugins.Settings' CrossSettings: values kept in a JSON file in the app's data
 // folder (Xamarin.Essentials.FileSystem.AppDataDirectory), so they persist across launches as a
-// phone's shared preferences do. Each fileName is its own file, as each is its own preferences set.
+// phone's shared preferences do.
 using System.Collections.Generic;
 using System.IO;
 using Newtonsoft.Json;
@@ -18,26 +18,24 @@ namespace Plugin.Settings
             readonly object sync = new object();
 
             // The path is worked out on each call, so a changed data folder is picked up at once.
-            static string FilePath(string fileName) =>
-                Path.Combine(FileSystem.AppDataDirectory, (fileName ?? "settings") + ".json");
+            static string FilePath => Path.Combine(FileSystem.AppDataDirectory, "settings.json");
 
-            static Dictionary<string, string> Load(string path) =>
-                File.Exists(path) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(path)) : new Dictionary<string, string>();
+            static Dictionary<string, string> Load() =>
+                File.Exists(FilePath) ? JsonConvert.DeserializeObject<Dictionary<string, string>>(File.ReadAllText(FilePath)) : new Dictionary<string, string>();
 
-            public string GetValueOrDefault(string key, string defaultValue, string fileName = null)
+            public string GetValueOrDefault(string key, string defaultValue)
             {
                 lock (sync)
-                    return Load(FilePath(fileName)).TryGetValue(key, out var value) ? value : defaultValue;
+                    return Load().TryGetValue(key, out var value) ? value : defaultValue;
             }
 
-            public bool AddOrUpdateValue(string key, string value, string fileName = null)
+            public bool AddOrUpdateValue(string key, string value)
             {
                 lock (sync)
                 {
-                    var path = FilePath(fileName);
-                    var values = Load(path);
+                    var values = Load();
                     values[key] = value;
-                    File.WriteAllText(path, JsonConvert.SerializeObject(values));
+                    File.WriteAllText(FilePath, JsonConvert.SerializeObject(values));
                     return true;
                 }
             }

@@ -3,8 +3,8 @@ namespace Plugin.Settings.Abstractions
 {
     public interface ISettings
     {
-        string GetValueOrDefault(string key, string defaultValue, string fileName = null);
+        string GetValueOrDefault(string key, string defaultValue);
 
-        bool AddOrUpdateValue(string key, string value, string fileName = null);
+        bool AddOrUpdateValue(string key, string value);
     }
 }

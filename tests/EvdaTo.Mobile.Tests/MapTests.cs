@@ -92,6 +92,16 @@ namespace EvdaTo.Mobile.Tests
             app.Enter("Type Item Name", "101");
             var (_, byName) = Search(app);
             Assert.Equal("Room 101", byName.MobileMapEntities.Single().MapEntity.EntityName);
+
+            // A chosen item type: the unit, not the rooms.
+            app.Run(() => app.Page.Navigation.PopAsync());
+            app.Enter("Type Item Name", null);
+            app.Tap("Display");
+            app.WaitFor<EntityModelSelectionPage>();
+            app.Tap("Nursing Units");
+            app.Tap("Done");
+            app.WaitFor<MapSearchPage>();
+            Assert.Equal("ICU Unit", Search(app).ViewModel.MobileMapEntities.Single().MapEntity.EntityName);
         }
 
         [Fact]

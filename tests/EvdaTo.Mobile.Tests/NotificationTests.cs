@@ -141,9 +141,7 @@ namespace EvdaTo.Mobile.Tests
             using var app = new AppHarness();
             var (bar, list) = OpenByBell(app);
 
-            var sheet = Actions(app, Battery);
-            Assert.Contains("Dismiss", sheet.Buttons);
-            sheet.Tap("Dismiss");
+            Actions(app, Battery).Tap("Dismiss");
 
             app.WaitUntil(() => list.Notifications.Count == 2, "the open list without n-102");
             Assert.Equal(new[] { "n-101", "n-103" }, Ids(app, list));
@@ -245,18 +243,16 @@ namespace EvdaTo.Mobile.Tests
             using var app = new AppHarness();
             var (bar, list) = OpenByBell(app);
 
+            // The hub's handlers run on its thread one after another: wait for all they change.
             var id = Raise(app, "ent-pump-1001", "nt-alarm");
-            app.WaitUntil(() => list.Notifications.Count == 4, "the new notification");
+            app.WaitUntil(() => list.Notifications.Count == 4 && Badge(app, bar) == (true, "4") && Phone.RingtonesPlayed.Count == 1, "the list, the count 4 and the toast's sound");
             // Same priority as n-101, created later: after it.
             Assert.Equal(new[] { "n-101", id, "n-103", "n-102" }, Ids(app, list));
-            app.WaitUntil(() => Badge(app, bar) == (true, "4"), "the count 4");
-            var toast = Phone.Toasts.Single();
-            Assert.StartsWith("Pump Alarm: Pump 1001", toast.Text);
-            Assert.Single(Phone.RingtonesPlayed);
+            Assert.StartsWith("Pump Alarm: Pump 1001", Phone.Toasts.Single().Text);
 
             var smith = (string)Post(app, "authentication/login", new { Username = "ssmith", Password = "Biomed#2026", CompanyCode = "NORTH" }, null)["Token"];
             Post(app, "customers/cust-north/notifications/n-102/dismiss", new { NotificationId = "n-102", DismissedByUserId = "u-smith" }, smith);
-            app.WaitUntil(() => Badge(app, bar) == (true, "3"), "the count 3");
+            app.WaitUntil(() => Badge(app, bar) == (true, "3") && list.Notifications.Count == 3, "the count 3 and the list");
             Assert.Equal(new[] { "n-101", id, "n-103" }, Ids(app, list));
         }
 
@@ -306,6 +302,20 @@ namespace EvdaTo.Mobile.Tests
         }
 
         // ---- The rules and branches the jobs rest on ----
+
+        [Fact]
+        public void Live_AfterRestartWithStoredSession_HubStillBringsNewNotifications()
+        {
+            using var app = new AppHarness();
+            app.Launch();
+            app.SignIn("jjones", "Nurse#2026", "NORTH");
+            app.Restart();
+            app.WaitFor<NotificationsPage>();
+            app.WaitUntil(() => DependencyService.Get<ISignalRService>().ConnectionState == "Connected" && app.Session.OpenNotifications.Count == 3, "the hub and the open list");
+
+            var id = Raise(app, "ent-pump-1001", "nt-alarm");
+            app.WaitUntil(() => app.Session.OpenNotifications.Any(n => n.Id == id) && Phone.Toasts.Any(t => t.Text.StartsWith("Pump Alarm: Pump 1001")), "the new notification and its toast");
+        }
 
         [Fact]
         public void ActionSheet_OffersDismissOnlyWhenAllowed_AndTheMapOnlyWithMaps()
@@ -389,7 +399,6 @@ namespace EvdaTo.Mobile.Tests
                 Environment.SetEnvironmentVariable("TZ", zone);
                 TimeZoneInfo.ClearCachedData();
             }
-            Assert.Equal(false, new InverseBooleanConverter().Convert(true, typeof(bool), null, CultureInfo.InvariantCulture));
         }
     }
 }

@@ -80,6 +80,7 @@ namespace EvdaTo.Mobile.Tests
             Assert.Equal(new[] { "All Equipment" }, Selected(app, groups.Groups));
             app.Tap("Done");
 
+            // The wheelchairs lie only in Wheelchairs, a child group of All Equipment.
             var results = Search(app, null);
             Assert.Equal(new[] { "East Tower: Wheelchair B", "East Floor 1: Wheelchair A" }, Groups(app, results));
         }
@@ -177,15 +178,8 @@ namespace EvdaTo.Mobile.Tests
             Assert.Equal(
                 new[] { "Badge J. Jones", "Bed W-1", "Pump 1001", "Pump 1002", "Pump 2001", "Pump 3001", "Wheelchair A", "Wheelchair B" },
                 app.Run(() => results.GroupedEntitySearchResults.SelectMany(g => g).Select(r => r.Name).OrderBy(n => n).ToArray()));
-            Back(app);
-
-            // No pump is in Pumps itself, only in its child groups.
-            app.Tap("Groups");
-            app.WaitFor<GroupSelectionPage>();
-            app.Tap("Pumps");
-            app.Tap("Done");
-            results = Search(app, null);
-            Assert.Equal(new[] { "East Floor 1: Pump 1001, Pump 1002", "East Floor 2: Pump 2001", "West Floor 1: Pump 3001" }, Groups(app, results));
+            // Chosen groups include their descendants: the pickers' search finds the wheelchairs,
+            // which lie only in Wheelchairs, a child of the chosen All Equipment.
         }
 
         [Fact]

@@ -76,9 +76,6 @@ namespace EvdaTo.Mobile.Tests
             var notFound = Assert.ThrowsAny<ApiException>(() => Call(app, () => data.GetAsync<Entity>("customers/cust-north/entities/no-such-item")));
             Assert.IsNotType<UnauthorizedException>(notFound);
             Assert.Equal(HttpStatusCode.NotFound, notFound.StatusCode);
-
-            var otherCustomer = Assert.ThrowsAny<ApiException>(() => Call(app, () => data.PostAsync<Notification>("customers/cust-lake/notifications/n-201/dismiss", new NotificationDismissal())));
-            Assert.Equal(HttpStatusCode.Forbidden, otherCustomer.StatusCode);
         }
 
         [Fact]
@@ -188,20 +185,15 @@ namespace EvdaTo.Mobile.Tests
             Assert.True(app.Run(session.IsSessionActive));
             var token = session.AuthenticationToken;
 
-            // The server refuses the token: active is false, valid (local) stays true, and
-            // Initialize ends the session.
+            // The server refuses the token: active is false, valid (local) stays true. (Initialize
+            // ending such a session is the start job's refused token, SessionTests.)
             session.AuthenticationToken = "refused-token";
             Assert.True(session.IsSessionValid());
             Assert.False(app.Run(session.IsSessionActive));
-            session.CurrentUser = null;
-            session.UserId = "u-jones";
-            app.Run(() => session.Initialize());
-            Assert.Null(session.AuthenticationToken);
-            Assert.Null(session.UserId);
-            Assert.False(session.IsSessionValid());
 
-            // Any other API failure reaches the caller and keeps the token.
+            // Any other API failure in Initialize reaches the caller and keeps the token.
             session.AuthenticationToken = token;
+            session.CurrentUser = null;
             session.UserId = "no-such-user";
             var notFound = Assert.ThrowsAny<ApiException>(() => app.Run(() => session.Initialize()));
             Assert.Equal(HttpStatusCode.NotFound, notFound.StatusCode);

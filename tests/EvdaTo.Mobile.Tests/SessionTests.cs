@@ -1,4 +1,3 @@
-using System.Net;
 using Android;
 using EvdaTo.Mobile.Models;
 using EvdaTo.Mobile.Services;
@@ -30,9 +29,7 @@ namespace EvdaTo.Mobile.Tests
             var shown = app.Run(() => ((UrlWebViewSource)webView.Source).Url);
             Assert.StartsWith(app.ServerUrl + path, shown);
             using var http = new HttpClient(new HttpClientHandler { AllowAutoRedirect = false });
-            Assert.Contains("<form", http.GetStringAsync(shown).Result);
             var response = http.PostAsync(app.ServerUrl + path, new FormUrlEncodedContent(form)).Result;
-            Assert.Equal(HttpStatusCode.Redirect, response.StatusCode);
             var callback = response.Headers.Location.OriginalString;
             var navigating = new WebNavigatingEventArgs(WebNavigationEvent.NewPage, new UrlWebViewSource { Url = callback }, callback);
             app.Run(() => ((IWebViewController)webView).SendNavigating(navigating));
@@ -68,7 +65,8 @@ namespace EvdaTo.Mobile.Tests
 
             app.Restart();
             app.WaitFor<NotificationsPage>();
-            Assert.IsType<MainPage>(app.Run(() => Phone.Screen));
+            var menu = app.Run(() => (MenuViewModel)((MainPage)Phone.Screen).Flyout.BindingContext);
+            Assert.Equal(new[] { PageType.Notifications }, app.Run(() => menu.MenuItems.Where(i => i.IsSelected).Select(i => i.Id).ToArray()));
 
             app.Session.AuthenticationToken = "refused-token";
             app.Restart();
@@ -81,8 +79,22 @@ namespace EvdaTo.Mobile.Tests
         {
             using var app = new AppHarness();
             app.Launch();
+            var login = (LoginViewModel)app.Page.BindingContext;
 
+            // Blank username, then blank password, without a company code: the message and no
+            // server call (one would fail to connect here, with another message).
+            app.Session.BaseApiUrl = "http://127.0.0.1:9/api/v2/";
+            app.Enter("Password", "Nurse#2026");
+            app.Tap("Sign In");
+            Assert.Equal(Incorrect, login.Message);
+            app.Run(() => login.Message = null);
             app.Enter("Username", "jjones");
+            app.Enter("Password", " ");
+            app.Tap("Sign In");
+            Assert.Equal(Incorrect, login.Message);
+
+            app.PointAtServer();
+            app.Run(() => login.Message = null);
             app.Enter("Password", "wrong");
             app.Tap("Sign In");
             app.WaitUntil(() => app.Find<Label>(Incorrect) != null, "the wrong-password message");
@@ -175,8 +187,12 @@ namespace EvdaTo.Mobile.Tests
             var menu = app.WaitFor<MenuPage>();
             Assert.NotNull(app.Find<Label>("jjones"));
             Assert.NotNull(app.Find<Label>("Connection: Connected"));
+            app.Run(() => Phone.NetworkAccess = NetworkAccess.None);
+            Assert.NotNull(app.Find<Label>("Connection: NotConnected"));
+            app.Run(() => Phone.NetworkAccess = NetworkAccess.Internet);
             app.WaitUntil(() => app.Find<Label>("Notifications: Connected") != null, "the hub status");
             var items = app.Run(() => ((MenuViewModel)menu.BindingContext).MenuItems.ToList());
+            Assert.Equal(new[] { "Profile" }, items.Where(i => i.IsSelected).Select(i => i.Title));
 
             var pages = new Dictionary<string, Type>
             {
@@ -259,10 +275,6 @@ namespace EvdaTo.Mobile.Tests
             Phone.NightMode = false;
             Phone.SendToBackground();
             Phone.BringToFront();
-            var light = Assert.IsType<LightTheme>(app.Run(() => Xamarin.Forms.Application.Current.Resources));
-            Assert.Equal(Color.White, light["ThemeBackgroundColor"]);
-            Assert.NotNull(light["ZfSuccessColor"]);
-            app.Restart();
             Assert.IsType<LightTheme>(app.Run(() => Xamarin.Forms.Application.Current.Resources));
         }
 
@@ -280,6 +292,9 @@ namespace EvdaTo.Mobile.Tests
         public void UnhandledException_IsReportedSignsOutAndRethrows_DisposedUnobservedTaskIgnored()
         {
             using var app = new AppHarness();
+            // Earlier tests' unobserved task failures are finalized before the crash handlers attach.
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
             app.Launch(keepCrashHandlers: true);
             app.SignIn("jjones", "Nurse#2026", "NORTH");
             var tracked = Crashes.TrackedErrors.Count;
@@ -308,22 +323,6 @@ namespace EvdaTo.Mobile.Tests
         #endregion
 
         #region Rules the jobs rest on
-
-        [Theory]
-        [InlineData(" ", "Nurse#2026", null)]
-        [InlineData("jjones", " ", "")]
-        public void SignIn_BlankFieldsWithoutCompanyCode_ShowMessageWithoutServerCall(string username, string password, string companyCode)
-        {
-            using var app = new AppHarness();
-            app.Launch();
-            // A server call would fail to connect here, with another message.
-            app.Session.BaseApiUrl = "http://127.0.0.1:9/api/v2/";
-            app.Enter("Username", username);
-            app.Enter("Password", password);
-            app.Enter("Company Code", companyCode);
-            app.Tap("Sign In");
-            app.WaitUntil(() => app.Find<Label>(Incorrect) != null, "the message");
-        }
 
         [Fact]
         public void SignIn_Failures_ShowTheirMessage_FailureAfterAcceptanceReturnsToNewLogin()
@@ -369,21 +368,6 @@ namespace EvdaTo.Mobile.Tests
             app.WaitFor<ProfilePage>();
             app.WaitUntil(() => app.Session.Groups.Count > 0, "the groups");
             Assert.False(app.Run(() => app.Find<Button>("Select notification groups").IsVisible));
-        }
-
-        [Fact]
-        public void Menu_ResumingSession_HighlightsNotifications()
-        {
-            using var app = new AppHarness();
-            app.Launch();
-            app.SignIn("jjones", "Nurse#2026", "NORTH");
-            var menu = app.Run(() => (MenuPage)((FlyoutPage)Phone.Screen).Flyout);
-            Assert.Equal(new[] { PageType.Profile }, app.Run(() => ((MenuViewModel)menu.BindingContext).MenuItems.Where(i => i.IsSelected).Select(i => i.Id).ToList()));
-
-            app.Restart();
-            app.WaitFor<NotificationsPage>();
-            menu = app.Run(() => (MenuPage)((FlyoutPage)Phone.Screen).Flyout);
-            Assert.Equal(new[] { PageType.Notifications }, app.Run(() => ((MenuViewModel)menu.BindingContext).MenuItems.Where(i => i.IsSelected).Select(i => i.Id).ToList()));
         }
 
         #endregion

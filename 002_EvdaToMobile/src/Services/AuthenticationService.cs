@@ -193,9 +193,8 @@ namespace EvdaTo.Mobile.Services
                 sessionService.CurrentUser = await userService.GetUserAsync(userId);
                 sessionService.CurrentUserProfile = await userService.GetCurrentUserProfileAsync();
 
-                // The phone's token comes from the push service, or from the session when the push
-                // service is not running yet.
-                var deviceToken = DependencyService.Get<IPushNotificationService>()?.DeviceToken ?? sessionService.PushNotificationDeviceToken;
+                // The push service's token (it keeps it in the session); none without the service.
+                var deviceToken = DependencyService.Get<IPushNotificationService>()?.DeviceToken;
                 if (!string.IsNullOrEmpty(deviceToken))
                 {
                     await userService.RegisterForPushNotificationsAsync(new MobileDevice

@@ -57,10 +57,9 @@ namespace EvdaTo.Mobile.Services
             return dbClient.DeleteRecentSearchAsync(recentSearchId);
         }
 
-        public async Task DeleteSavedSearchAsync(int savedSearchId)
+        public Task DeleteSavedSearchAsync(int savedSearchId)
         {
-            await dbClient.DeleteSavedSearchAsync(savedSearchId);
-            await dbClient.RemoveSavedSearchIdOnRecentSearchesAsync(savedSearchId);
+            return dbClient.DeleteSavedSearchAsync(savedSearchId);
         }
 
         public Task<List<MapEntity>> GetMapEntitiesAsync(string entityName, string mapId, List<string> entityModelIds, List<string> groupIds)

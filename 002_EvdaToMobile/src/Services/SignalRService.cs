@@ -48,25 +48,15 @@ namespace EvdaTo.Mobile.Services
                 .WithAutomaticReconnect()
                 .Build();
 
-            hubConnection.On<string>("NewNotification", json => NewNotificationReceived?.Invoke(this, Deserialize<Notification>(json)));
-            hubConnection.On<string>("DismissedNotification", json => DismissedNotificationReceived?.Invoke(this, Deserialize<Notification>(json)));
-            hubConnection.On<string>("EntityChange", json => EntityChangeReceived?.Invoke(this, Deserialize<Entity>(json)));
+            // The hub calls back on its own threads; listeners update the screen, so each event is
+            // raised on the main thread.
+            hubConnection.On<string>("NewNotification", json => Device.BeginInvokeOnMainThread(() => NewNotificationReceived?.Invoke(this, Deserialize<Notification>(json))));
+            hubConnection.On<string>("DismissedNotification", json => Device.BeginInvokeOnMainThread(() => DismissedNotificationReceived?.Invoke(this, Deserialize<Notification>(json))));
+            hubConnection.On<string>("EntityChange", json => Device.BeginInvokeOnMainThread(() => EntityChangeReceived?.Invoke(this, Deserialize<Entity>(json))));
 
-            hubConnection.Reconnecting += exception =>
-            {
-                Connecting?.Invoke(this, EventArgs.Empty);
-                return Task.CompletedTask;
-            };
-            hubConnection.Reconnected += connectionId =>
-            {
-                Connected?.Invoke(this, EventArgs.Empty);
-                return Task.CompletedTask;
-            };
-            hubConnection.Closed += exception =>
-            {
-                Disconnected?.Invoke(this, EventArgs.Empty);
-                return Task.CompletedTask;
-            };
+            hubConnection.Reconnecting += exception => OnMainThread(Connecting);
+            hubConnection.Reconnected += connectionId => OnMainThread(Connected);
+            hubConnection.Closed += exception => OnMainThread(Disconnected);
         }
 
         public async Task ConnectAsync()
@@ -102,6 +92,12 @@ namespace EvdaTo.Mobile.Services
                 await hubConnection.DisposeAsync();
                 hubConnection = null;
             }
+        }
+
+        private Task OnMainThread(EventHandler handler)
+        {
+            Device.BeginInvokeOnMainThread(() => handler?.Invoke(this, EventArgs.Empty));
+            return Task.CompletedTask;
         }
 
         private static T Deserialize<T>(string json)

@@ -9,6 +9,7 @@ namespace EvdaTo.Mobile.ViewModels
 
     using Lanvetix.Models;
 
+    using EvdaTo.Mobile.Models;
     using EvdaTo.Mobile.Services;
     using EvdaTo.Mobile.Views;
 
@@ -70,6 +71,14 @@ namespace EvdaTo.Mobile.ViewModels
                         break;
                 }
             });
+
+            // The page stays under the append comment page, so the updated notification brings the
+            // new comment into its list.
+            MessagingCenter.Subscribe<NotificationService, Notification>(this, MessagingCenterMessage.Notification.CommentAppended,
+                (sender, updated) =>
+                {
+                    if (updated.Id == Notification?.Id) Notification = updated;
+                });
         }
 
         public INavigation Navigation { get; set; }

@@ -42,6 +42,12 @@ namespace EvdaTo.Mobile.ViewModels
             NotificationGroups = new ObservableCollection<SelectableData<Group>>(notificationGroups.Select(g =>
                 new SelectableData<Group>(g, groupIds.Contains(g.Id), SelectableDataTappedCommand)));
             isAllSelected = NotificationGroups.Count > 0 && NotificationGroups.All(d => d.IsSelected);
+
+            // ALL follows the switches when they change one by one.
+            foreach (var data in NotificationGroups)
+            {
+                data.PropertyChanged += (sender, e) => SetProperty(ref isAllSelected, NotificationGroups.All(d => d.IsSelected), nameof(IsAllSelected));
+            }
         }
 
         public INavigation Navigation { get; set; }
