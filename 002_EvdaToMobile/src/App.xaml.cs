@@ -157,6 +157,11 @@ namespace EvdaTo.Mobile
             signalRService.ConnectAsync().ContinueWith(t => Debug.WriteLine($"Hub connect: {t.Exception?.GetBaseException().Message}"),
                 TaskContinuationOptions.OnlyOnFaulted);
 
+            // Sign-in loads the session's maps; a restored session loads them here, so "View on
+            // Map" is offered for it too.
+            DependencyService.Get<IMapService>().GetMapsAsync().ContinueWith(t => Debug.WriteLine($"Maps: {t.Exception?.GetBaseException().Message}"),
+                TaskContinuationOptions.OnlyOnFaulted);
+
             IPushNotificationService pushNotificationService = DependencyService.Get<IPushNotificationService>();
             pushNotificationService.CancelAllPushNotifications();
         }

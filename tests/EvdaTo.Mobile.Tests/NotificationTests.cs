@@ -318,6 +318,19 @@ namespace EvdaTo.Mobile.Tests
         }
 
         [Fact]
+        public void ViewOnMap_AfterRestartWithStoredSession_IsOffered()
+        {
+            using var app = new AppHarness();
+            app.Launch();
+            app.SignIn("jjones", "Nurse#2026", "NORTH");
+            app.Restart();
+            app.WaitFor<NotificationsPage>();
+            app.WaitUntil(() => app.Session.OpenNotifications.Count == 3 && app.Session.Maps?.Count > 0, "the open list and the session's maps");
+
+            Assert.Contains("View on Map", Actions(app, Alarm).Buttons);
+        }
+
+        [Fact]
         public void ActionSheet_OffersDismissOnlyWhenAllowed_AndTheMapOnlyWithMaps()
         {
             using var app = new AppHarness();
@@ -356,6 +369,29 @@ namespace EvdaTo.Mobile.Tests
             app.WaitFor<NotificationsPage>();
             Assert.True(OnServer(app, "n-103").IsDismissed);
             app.WaitUntil(() => list.Notifications.Count == 1, "the open list without n-103");
+        }
+
+        [Fact]
+        public void Dismissal_WithCommentFromTheDetailPage_ReturnsToTheList()
+        {
+            using var app = new AppHarness();
+            var (_, list) = OpenByBell(app);
+
+            Actions(app, Battery).Tap("View");
+            app.WaitFor<NotificationDetailPage>();
+            app.Tap("...");
+            Phone.WaitForDialog(AppHarness.Timeout).Tap("Dismiss with Comment");
+            app.WaitFor<NotificationDismissalPage>();
+            app.Tap("Select Comment");
+            Phone.WaitForDialog(AppHarness.Timeout).Tap("Charging");
+            app.WaitUntil(() => app.Find<Editor>("Tap to type...").Text == "Charging", "the picked comment");
+            app.Tap("Dismiss");
+
+            app.WaitFor<NotificationsPage>();
+            Assert.DoesNotContain(app.Run(() => app.Page.Navigation.NavigationStack.ToList()), p => p is NotificationDetailPage);
+            Assert.Equal("Charging", OnServer(app, "n-102").Dismissals.Single().Comment);
+            app.WaitUntil(() => list.Notifications.Count == 2, "the open list without n-102");
+            Assert.True(app.Session.IsSessionValid());
         }
 
         [Fact]

@@ -1,4 +1,5 @@
 using Acr.UserDialogs;
+using FFImageLoading;
 using JetBrains.Annotations;
 using Lanvetix.Models;
 using Microsoft.AspNetCore.SignalR.Client;

@@ -8,6 +8,7 @@ namespace EvdaTo.Mobile.ViewModels
     using Lanvetix.Models;
 
     using EvdaTo.Mobile.Services;
+    using EvdaTo.Mobile.Views;
 
     /// <summary>
     /// View model for dismissing a notification with a comment, picked from the type's templates
@@ -35,7 +36,15 @@ namespace EvdaTo.Mobile.ViewModels
 
                 await DependencyService.Get<INotificationService>().DismissNotificationAsync(Notification.Id, DismissalComment);
 
+                // Started from the notification's detail page: that page goes too, as its own
+                // Dismiss does, so nothing offers to dismiss the notification again.
+                var pages = Navigation.NavigationStack;
+                bool fromDetailPage = pages.Count > 1 && pages[pages.Count - 2] is NotificationDetailPage;
+
                 await Navigation.PopAsync();
+
+                if (fromDetailPage)
+                    await Navigation.PopAsync();
             });
         }
 
