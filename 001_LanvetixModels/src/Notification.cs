@@ -149,6 +149,6 @@ namespace Lanvetix.Models
         /// <summary>
         /// Gets a value indicating whether this instance is user dismissable.
         /// </summary>
-        public bool IsUserDismissable => this.DismissibleUserIds.Count > 0 || this.DismissibleGroupIds.Count > 0;
+        public bool IsUserDismissable => this.DismissibleUserIds?.Count > 0 || this.DismissibleGroupIds?.Count > 0;
     }
 }

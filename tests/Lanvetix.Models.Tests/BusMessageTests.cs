@@ -27,7 +27,9 @@ public class BusMessageTests
     [InlineData(-5, typeof(DeadLetterBusMessage_1s))]
     [InlineData(3.5, typeof(DeadLetterBusMessage_2s))]
     [InlineData(100, typeof(DeadLetterBusMessage_1m))]
-    [InlineData(20000, typeof(DeadLetterBusMessage_1d))]
+    [InlineData(610, typeof(DeadLetterBusMessage_1m))]
+    [InlineData(20000, typeof(DeadLetterBusMessage_1h))]
+    [InlineData(90000, typeof(DeadLetterBusMessage_1d))]
     public void CreateRetryMessage_PicksTheDelayTypeAndKeepsTheMessage(double secondsAway, Type expected)
     {
         var message = new DeadLetterBusMessage

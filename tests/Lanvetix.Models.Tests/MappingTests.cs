@@ -41,5 +41,9 @@ public class MappingTests
         var center = Shape([0, 0], [20, 40]).GetRandomPoint();
 
         Assert.Equal((10d, 20d), (center.X, center.Y));
+
+        // One unit wide: the shrunk box holds no whole x to draw from.
+        var narrow = Shape([0, 0], [1, 0], [1, 10], [0, 10]).GetRandomPoint();
+        Assert.Equal((0.5, 5d), (narrow.X, narrow.Y));
     }
 }

@@ -24,6 +24,13 @@ public class NotificationHelperTests
         Assert.Equal("", new List<NotificationComment>().Flattened());
     }
 
+    [Fact]
+    public void IsUserDismissable_NeedsADismissibleUserOrGroup_AbsentListsHoldNone()
+    {
+        Assert.False(new Notification().IsUserDismissable);
+        Assert.True(new Notification { DismissibleGroupIds = new() { new NotificationRecipient { Id = "g1" } } }.IsUserDismissable);
+    }
+
     [Theory]
     [InlineData(false, "u1", null, null)]
     [InlineData(true, "e1", null, "Badge 7")]

@@ -26,10 +26,12 @@ namespace Lanvetix.Models.Extensions
             var deltaX = ((bounds.EndX - bounds.StartX) * 0.1);
             var deltaY = ((bounds.EndY - bounds.StartY) * 0.1);
 
-            while (tryCounter < 5)
+            // Random.Next throws if min is greater than max, which happens for very narrow
+            // polygons: they get the centre.
+            while (tryCounter < 5 && Math.Ceiling(bounds.StartX + deltaX) <= Math.Floor(bounds.EndX - deltaX) &&
+                   Math.Ceiling(bounds.StartY + deltaY) <= Math.Floor(bounds.EndY - deltaY))
             {
-                // Random.Next has an exclusive upper bound and throws if min is greater than max,
-                // which happens for very narrow polygons.
+                // Random.Next has an exclusive upper bound.
                 var x = random.Next((int) Math.Ceiling(bounds.StartX + deltaX),
                     (int) Math.Floor(bounds.EndX - deltaX));
                 var y = random.Next((int) Math.Ceiling(bounds.StartY + deltaY),

@@ -52,15 +52,15 @@ namespace Lanvetix.Models.Bus.Messages.DeadLetter
             {
                 newMessage = new DeadLetterBusMessage_30s();
             }
-            else if (msTillRetry < 600)
+            else if (msTillRetry < 3600)
             {
-                // Anything from 60 up to 599 seconds goes to the 1-minute type.
+                // Anything from 60 seconds up to an hour goes to the 1-minute type.
                 newMessage = new DeadLetterBusMessage_1m();
             }
-            else if (msTillRetry < 14400)
+            else if (msTillRetry < 86400)
             {
-                // Anything from 600 seconds up to 4 hours goes to the 1-hour type; later still
-                // goes to the 1-day type.
+                // Anything from an hour up to a day goes to the 1-hour type; later still goes to
+                // the 1-day type.
                 newMessage = new DeadLetterBusMessage_1h();
             }
             else
