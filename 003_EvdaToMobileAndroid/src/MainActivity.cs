@@ -71,6 +71,17 @@ namespace EvdaTo.Mobile.Android
             SetAppTheme();
         }
 
+        protected override void OnDestroy()
+        {
+            // Finished (back) or recreated: the static handlers let this activity go, and the next
+            // one attaches its own in OnCreate.
+            AppDomain.CurrentDomain.UnhandledException -= CurrentDomainOnUnhandledException;
+            TaskScheduler.UnobservedTaskException -= TaskSchedulerOnUnobservedTaskException;
+            global::Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser -= AndroidEnvironmentOnUnhandledException;
+
+            base.OnDestroy();
+        }
+
         private void AndroidEnvironmentOnUnhandledException(object sender,
             global::Android.Runtime.RaiseThrowableEventArgs e)
         {

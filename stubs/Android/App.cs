@@ -51,6 +51,7 @@ namespace Android.App
         protected virtual void OnStart() { }
         protected virtual void OnResume() { }
         protected virtual void OnPause() { }
+        protected virtual void OnDestroy() { }
 
         /// <summary>The stand-in phone has Play services, so nothing calls this here.</summary>
         public void Finish() { }

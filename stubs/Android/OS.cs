@@ -82,12 +82,13 @@ namespace Android.Media
         public void Play() => Phone.Play(this);
     }
 
-    /// <summary>The stand-in phone has one tone of each type, so the uri names nothing more.</summary>
+    /// <summary>The stand-in phone has one tone of each type, so the uri names nothing more; with
+    /// Android.Phone.HasNotificationTone off there is none, and GetRingtone returns null.</summary>
     public static class RingtoneManager
     {
         public static Android.Net.Uri GetDefaultUri(RingtoneType type) => new Android.Net.Uri();
 
-        public static Ringtone GetRingtone(Android.Content.Context context, Android.Net.Uri uri) => new Ringtone();
+        public static Ringtone GetRingtone(Android.Content.Context context, Android.Net.Uri uri) => Phone.HasNotificationTone ? new Ringtone() : null;
     }
 }
 

@@ -116,6 +116,8 @@ namespace Android
         public static bool InForeground { get; private set; } = true;
         /// <summary>The system's dark theme: Configuration.UiMode has NightYes.</summary>
         public static bool NightMode { get; set; }
+        /// <summary>Whether a default notification tone is set.</summary>
+        public static bool HasNotificationTone { get; set; } = true;
         /// <summary>The phone's Firebase push token.</summary>
         public static string PushToken { get; private set; } = NewToken();
 
@@ -320,18 +322,54 @@ namespace Android
         }
 
         /// <summary>Called by LoadApplication: every page the application shows from now on is
-        /// platform-enabled, as a renderer would make it.</summary>
+        /// platform-enabled, and appears and disappears, as a renderer would make it.</summary>
         internal static void Show(Xamarin.Forms.Application application)
         {
             application.PropertyChanged += (_, e) =>
             {
                 if (e.PropertyName == nameof(Xamarin.Forms.Application.MainPage))
+                {
                     Enable(application.MainPage);
+                    Attach();
+                }
             };
-            application.DescendantAdded += (_, e) => Enable(e.Element);
+            application.DescendantAdded += (_, e) =>
+            {
+                Enable(e.Element);
+                Attach();
+            };
+            application.DescendantRemoved += (_, e) => Attach();
             application.ModalPushing += (_, e) => Enable(e.Modal);
+            application.ModalPushed += (_, e) => Attach();
+            application.ModalPopped += (_, e) => Attach();
             Enable(application.MainPage);
+            Attach();
         }
+
+        static HashSet<Page> attached = new HashSet<Page>();
+
+        /// <summary>Once the change in hand is done, the pages now on the screen get Appearing and those
+        /// gone from it Disappearing, as their renderers do when attached to and detached from the
+        /// window: a flyout page's menu and detail, a navigation page's current page, the top modal
+        /// page, which covers the rest.</summary>
+        static void Attach() => Post(() =>
+        {
+            var screen = Screen;
+            var now = new HashSet<Page>(OnScreen(screen?.Navigation.ModalStack.LastOrDefault() ?? screen));
+            foreach (var page in attached.Where(p => !now.Contains(p)).ToList())
+                page.SendDisappearing();
+            foreach (var page in now.Where(p => !attached.Contains(p)).ToList())
+                page.SendAppearing();
+            attached = now;
+        });
+
+        static IEnumerable<Page> OnScreen(Page page) => page == null ? Enumerable.Empty<Page>() : new[] { page }.Concat(page switch
+        {
+            FlyoutPage f => OnScreen(f.Flyout).Concat(OnScreen(f.Detail)),
+            NavigationPage n => OnScreen(n.CurrentPage),
+            TabbedPage t => OnScreen(t.CurrentPage),
+            _ => Enumerable.Empty<Page>()
+        });
 
         static void Enable(Element element)
         {
@@ -440,7 +478,15 @@ namespace Android
         public static void DeliverPushMessage(IDictionary<string, string> data, string from = "stand-in-sender") =>
             MessagingService().OnMessageReceived(new RemoteMessage(data, from));
 
-        /// <summary>Android keeps one instance of the service the manifest declares for MESSAGING_EVENT.</summary>
+        /// <summary>Android stops the idle messaging service; the next message starts a new instance.</summary>
+        public static void StopMessagingService()
+        {
+            lock (Sync)
+                messagingService = null;
+        }
+
+        /// <summary>Android keeps one instance of the service the manifest declares for MESSAGING_EVENT
+        /// while it runs.</summary>
         static FirebaseMessagingService MessagingService()
         {
             lock (Sync)
@@ -484,10 +530,12 @@ namespace Android
                 messagingService = null;
                 tokenDelivered = false;
             }
+            attached = new HashSet<Page>();
             Android.Runtime.AndroidEnvironment.Clear();
             Activity = null;
             InForeground = true;
             NightMode = false;
+            HasNotificationTone = true;
             PushToken = NewToken();
             NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
         }

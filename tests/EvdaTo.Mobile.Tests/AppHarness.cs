@@ -2,6 +2,7 @@ using System.Collections;
 using System.Reflection;
 using Android;
 using EvdaTo.Mobile.Android;
+using EvdaTo.Mobile.Android.Services;
 using EvdaTo.Mobile.Services;
 using EvdaTo.Mobile.Views;
 using EvdaTo.Server;
@@ -227,6 +228,8 @@ namespace EvdaTo.Mobile.Tests
             foreach (var field in messagingCenter.GetType().GetFields(BindingFlags.Instance | BindingFlags.NonPublic))
                 (field.GetValue(messagingCenter) as IDictionary)?.Clear();
             App.AppTheme = default;
+            // The push service's shown ids live as long as the process.
+            ((IDictionary)typeof(PushNotificationService).GetField("notificationIds", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null)).Clear();
         }
 
         void DetachCrashHandlers()

@@ -1,3 +1,6 @@
+using System.Net;
+using System.Net.Sockets;
+using Android;
 using EvdaTo.Mobile.Models.Search;
 using EvdaTo.Mobile.ViewModels;
 using EvdaTo.Mobile.Views;
@@ -37,6 +40,8 @@ namespace EvdaTo.Mobile.Tests
             using var app = new AppHarness();
             var search = OpenMapSearch(app);
             Assert.False(app.Find<Button>("Search").IsEnabled);
+            var shownMap = app.Run(() => new Label { BindingContext = search });
+            app.Run(() => shownMap.SetBinding(Label.TextProperty, "SelectedMap.Name"));
 
             app.Tap("Map (Required)");
             var picker = (MapSelectionViewModel)app.WaitFor<MapSelectionPage>().BindingContext;
@@ -61,7 +66,30 @@ namespace EvdaTo.Mobile.Tests
 
             app.WaitFor<MapSearchPage>();
             app.WaitUntil(() => search.SelectedMap?.Id == "map-west-1", "the chosen map");
+            Assert.Equal("West Floor 1", shownMap.Text);
             Assert.True(app.Find<Button>("Search").IsEnabled);
+        }
+
+        [Fact]
+        public void MapSearch_LoadFailing_SaysSo_AndThePickerOpensEmpty()
+        {
+            using var app = new AppHarness();
+            app.Launch();
+            app.SignIn("jjones", "Nurse#2026", "NORTH");
+            // Nothing listens at the server's address any more.
+            var gone = new TcpListener(IPAddress.Loopback, 0);
+            gone.Start();
+            app.Session.BaseApiUrl = $"http://127.0.0.1:{((IPEndPoint)gone.LocalEndpoint).Port}/api/v2/";
+            gone.Stop();
+
+            app.OpenMenu();
+            app.Tap("Map");
+            app.WaitFor<MapSearchPage>();
+            app.WaitUntil(() => Phone.Toasts.Count == 1, "the message");
+
+            app.Tap("Map (Required)");
+            var picker = (MapSelectionViewModel)app.WaitFor<MapSelectionPage>().BindingContext;
+            app.WaitUntil(() => picker.GroupedMaps?.Count == 0, "the empty picker");
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System.Globalization;
 using System.Net.Http.Headers;
+using System.Reflection;
 using System.Text;
 using Android;
 using EvdaTo.Mobile.Converters;
@@ -286,6 +287,12 @@ namespace EvdaTo.Mobile.Tests
             Assert.Empty(Phone.Notifications);
             Assert.Same(shown, Phone.CancelledNotifications.Single());
 
+            // The system stopped the idle service in between: the next instance still cancels it.
+            Phone.DeliverPushMessage(new Dictionary<string, string>(message) { ["notificationId"] = "n-204" });
+            Phone.StopMessagingService();
+            Phone.DeliverPushMessage(new Dictionary<string, string>(message) { ["notificationId"] = "n-204", ["notificationIsDismissed"] = "True" });
+            Assert.Empty(Phone.Notifications);
+
             Phone.DeliverPushMessage(new Dictionary<string, string>());
             Phone.DeliverPushMessage(new Dictionary<string, string>(message) { ["messageType"] = "EntityChange", ["notificationId"] = "n-202" });
             Assert.Empty(Phone.Notifications);
@@ -298,6 +305,12 @@ namespace EvdaTo.Mobile.Tests
             toasts.ShowShortMessage("", "quiet", false);
             toasts.ShowLongMessage("New Notification", "with sound", true);
             Assert.Equal(new[] { "quiet", "with sound" }, Phone.Toasts.Select(t => t.Text));
+            Assert.Single(Phone.RingtonesPlayed);
+
+            // No default notification tone on the phone: the toast shows, silently.
+            Phone.HasNotificationTone = false;
+            toasts.ShowLongMessage("New Notification", "no tone", true);
+            Assert.Equal("no tone", Phone.Toasts.Last().Text);
             Assert.Single(Phone.RingtonesPlayed);
         }
 
@@ -405,6 +418,30 @@ namespace EvdaTo.Mobile.Tests
             app.Run(() => app.Session.OpenNotifications = new System.Collections.ObjectModel.ObservableCollection<Notification>());
             Assert.Equal((false, null), Badge(app, bar));
             Assert.Equal(0, push.BadgeIndicator);
+        }
+
+        [Fact]
+        public void SignedOutAndInAgain_OnlyTheShownBarListens_ANewNotificationToastsOnce()
+        {
+            using var app = new AppHarness();
+            OpenByBell(app);
+            app.OpenMenu();
+            app.Tap("Logout");
+            app.WaitFor<LoginPage>();
+            app.PointAtServer();
+            app.SignIn("jjones", "Nurse#2026", "NORTH");
+            app.OpenMenu();
+            app.Tap("Map");
+            app.WaitFor<MapSearchPage>();
+
+            // The first session's bar, hidden under its list and thrown away with it, no longer listens.
+            var hub = DependencyService.Get<ISignalRService>();
+            var listeners = typeof(SignalRService).GetField(nameof(SignalRService.NewNotificationReceived), BindingFlags.Instance | BindingFlags.NonPublic);
+            app.WaitUntil(() => ((Delegate)listeners.GetValue(hub)).GetInvocationList().Count(d => d.Target is NavigationBar) == 1, "one bar listening");
+
+            Raise(app, "ent-pump-1001", "nt-alarm");
+            app.WaitUntil(() => Phone.Toasts.Count > 0, "the toast");
+            Assert.Single(Phone.Toasts);
         }
 
         [Fact]

@@ -1,6 +1,8 @@
 using Acr.UserDialogs;
 using Android;
+using MonkeyCache.FileStore;
 using EvdaTo.Mobile.Models.Search;
+using EvdaTo.Mobile.Services;
 using EvdaTo.Mobile.ViewModels;
 using EvdaTo.Mobile.Views;
 using Xamarin.Forms;
@@ -155,7 +157,17 @@ namespace EvdaTo.Mobile.Tests
             app.Tap("Save Search");
             Prompt().Enter("Chairs");
             Back(app);
-            app.Tap("Saved Searches");
+            // Picked before the page has loaded the item types and groups, it runs all the same.
+            var chairs = app.Run(() => DependencyService.Get<ISearchService>().GetSavedSearchesAsync()).GetAwaiter().GetResult().Single();
+            app.Run(() =>
+            {
+                Barrel.Current.EmptyAll();
+                app.Tap("Saved Searches");
+                ((SavedSearchesViewModel)app.Page.BindingContext).SavedSearchSelectedCommand.Execute(chairs);
+            });
+            results = Results(app);
+            Assert.True(app.Run(() => results.IsSavedSearch));
+            Back(app);
             saved = (SavedSearchesViewModel)app.WaitFor<SavedSearchesPage>().BindingContext;
             app.WaitUntil(() => saved.SavedSearches?.Count == 1, "the saved search");
             app.Tap("Clear All");

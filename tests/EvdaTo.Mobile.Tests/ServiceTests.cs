@@ -198,6 +198,14 @@ namespace EvdaTo.Mobile.Tests
             var notFound = Assert.ThrowsAny<ApiException>(() => app.Run(() => session.Initialize()));
             Assert.Equal(HttpStatusCode.NotFound, notFound.StatusCode);
             Assert.Equal(token, session.AuthenticationToken);
+
+            // Asked to, it destroys the existing session: the token and the user go.
+            session.UserId = "u-jones";
+            app.Run(() => session.Initialize());
+            Assert.True(session.IsSessionValid());
+            app.Run(() => session.Initialize(destroyExistingSession: true));
+            Assert.Null(session.AuthenticationToken);
+            Assert.False(session.IsSessionValid());
         }
     }
 }

@@ -229,6 +229,12 @@ namespace EvdaTo.Mobile.Services
         {
             try
             {
+                if (destroyExistingSession)
+                {
+                    AuthenticationToken = null;
+                    CurrentUser = null;
+                }
+
                 // The user is fetched only when a token exists, no user is loaded yet, and an id
                 // is stored. Repeat calls after a user is loaded do nothing.
                 if (AuthenticationToken != null && CurrentUser == null && !string.IsNullOrEmpty(UserId))

@@ -31,6 +31,7 @@ namespace EvdaTo.Mobile.ViewModels
         private Map selectedMap;
         private List<EntityModel> selectedEntityModels = new List<EntityModel>();
         private List<Lanvetix.Models.Group> selectedGroups = new List<Lanvetix.Models.Group>();
+        private readonly Task loadData;
 
         public MapSearchViewModel()
         {
@@ -48,7 +49,7 @@ namespace EvdaTo.Mobile.ViewModels
                 "MapSelected",
                 (mapViewModel, selectedMapId) =>
                 {
-                    selectedMap = availableMaps.FirstOrDefault(m => m.Id == selectedMapId);
+                    SelectedMap = availableMaps.FirstOrDefault(m => m.Id == selectedMapId);
                     EvaluateIfSearchIsAllowed();
                 });
 
@@ -64,9 +65,9 @@ namespace EvdaTo.Mobile.ViewModels
                     this.selectedEntityModels = selectedEntityModels;
                 });
 
-            // Started without awaiting, so the lists may still be null if a selection or search
-            // command runs before loading ends.
-            LoadDataAsync();
+            // Started without awaiting; a selection or search command run before loading ends waits
+            // for it.
+            loadData = LoadDataAsync();
         }
 
         public INavigation Navigation { get; set; }
@@ -130,34 +131,48 @@ namespace EvdaTo.Mobile.ViewModels
             IsSearchAllowed = SelectedMap != null;
         }
 
-        private async void LoadDataAsync()
+        private async Task LoadDataAsync()
         {
-            List<Map> maps = await mapService.GetMapsAsync();
-            AvailableMaps = new ObservableCollection<Map>(maps);
+            try
+            {
+                List<Map> maps = await mapService.GetMapsAsync();
+                AvailableMaps = new ObservableCollection<Map>(maps);
 
-            List<EntityModel> entityModels = await entityModelService.GetEntityModelsAsync(true);
+                List<EntityModel> entityModels = await entityModelService.GetEntityModelsAsync(true);
 
-            // Only units, rooms and sites can be searched for; other model types never appear in
-            // the item type picker.
-            availableEntityModels = entityModels
-                .Where(em => em.ModelType == EntityModelType.Unit ||
-                             em.ModelType == EntityModelType.Room ||
-                             em.ModelType == EntityModelType.Site)
-                .ToList();
+                // Only units, rooms and sites can be searched for; other model types never appear in
+                // the item type picker.
+                availableEntityModels = entityModels
+                    .Where(em => em.ModelType == EntityModelType.Unit ||
+                                 em.ModelType == EntityModelType.Room ||
+                                 em.ModelType == EntityModelType.Site)
+                    .ToList();
 
-            var defaultLocationHierarchyId = sessionService.CurrentUser.UserCustomer.LocationHierarchyId;
-            var groups = await groupService.GetGroupsAsync(true);
+                var defaultLocationHierarchyId = sessionService.CurrentUser.UserCustomer.LocationHierarchyId;
+                var groups = await groupService.GetGroupsAsync(true);
 
-            // The item type ids are passed as the applicable ids when filtering groups.
-            var applicableGroupIds = availableEntityModels.Select(m => m.Id).Distinct().ToList();
-            var filteredGroups =
-                await groupService.FilterGroupsAsync(groups, defaultLocationHierarchyId, applicableGroupIds);
+                // The item type ids are passed as the applicable ids when filtering groups.
+                var applicableGroupIds = availableEntityModels.Select(m => m.Id).Distinct().ToList();
+                var filteredGroups =
+                    await groupService.FilterGroupsAsync(groups, defaultLocationHierarchyId, applicableGroupIds);
 
-            availableGroups = filteredGroups;
+                availableGroups = filteredGroups;
+            }
+            catch (Exception ex)
+            {
+                // A failed load (e.g. no network) is shown instead of crashing the app; what did
+                // not load stays empty.
+                AvailableMaps ??= new ObservableCollection<Map>();
+                availableEntityModels ??= new List<EntityModel>();
+                availableGroups ??= new List<Lanvetix.Models.Group>();
+                DependencyService.Get<IToastService>().ShowLongMessage(Title, ex.Message, false);
+            }
         }
 
         private async Task OnSearchClickedAsync()
         {
+            await loadData;
+
             // No item type chosen means search across all loaded types, not across none.
             var selectedEntityModels = (this.selectedEntityModels.Count > 0) ? this.selectedEntityModels : this.availableEntityModels;
 
@@ -191,6 +206,7 @@ namespace EvdaTo.Mobile.ViewModels
 
         private async Task OnSelectEntityModelsClickedAsync()
         {
+            await loadData;
             var entityModelSelectionPage = new EntityModelSelectionPage();
             var entityModelSelectionViewModel = entityModelSelectionPage.BindingContext as EntityModelSelectionViewModel;
             // Each entry is marked selected when its id is in the current choice, so the picker
@@ -202,6 +218,7 @@ namespace EvdaTo.Mobile.ViewModels
         }
         private async Task OnSelectGroupsClickedAsync()
         {
+            await loadData;
             var groupSelectionPage = new GroupSelectionPage();
 
             // Groups are filtered by the chosen item types only; with none chosen the list passed
@@ -220,6 +237,7 @@ namespace EvdaTo.Mobile.ViewModels
         }
         private async Task OnSelectMapClickedAsync()
         {
+            await loadData;
             var mapSelectionPage = new MapSelectionPage();
             (mapSelectionPage.BindingContext as MapSelectionViewModel).SelectedMapId = SelectedMap?.Id;
             await (mapSelectionPage.BindingContext as MapSelectionViewModel).SetGroupedMapsAsync(availableMaps.ToList());

@@ -35,8 +35,8 @@ namespace EvdaTo.Mobile.ViewModels
             sessionService = DependencyService.Get<ISessionService>();
             toastService = DependencyService.Get<IToastService>();
 
-            // Any refresh of the session's cached open notifications replaces the bound list, even
-            // while dismissed notifications are showing.
+            // A refresh of the session's cached open notifications replaces the bound list while
+            // open notifications are showing.
             MessagingCenter.Subscribe<SessionService>(
                 this,
                 "CachedOpenNotificationsRefreshed",
@@ -44,7 +44,10 @@ namespace EvdaTo.Mobile.ViewModels
                 {
                     // Reads the injected session service field, not the message sender, which the
                     // lambda parameter shadows.
-                    Notifications = this.sessionService.OpenNotifications;
+                    if (!IsShowingDismissedNotifications)
+                    {
+                        Notifications = this.sessionService.OpenNotifications;
+                    }
                 });
         }
 
@@ -211,7 +214,11 @@ namespace EvdaTo.Mobile.ViewModels
 
                 var notifications = await notificationService.GetDismissedNotificationsAsync();
 
-                Notifications = new ObservableCollection<Notification>(notifications);
+                // A fetch that ends after the user went back to the open list is dropped.
+                if (IsShowingDismissedNotifications)
+                {
+                    Notifications = new ObservableCollection<Notification>(notifications);
+                }
             });
         }
 

@@ -1,5 +1,6 @@
 namespace EvdaTo.Mobile.ViewModels
 {
+    using System;
     using System.Collections.Generic;
     using System.Collections.ObjectModel;
     using System.Linq;
@@ -28,6 +29,7 @@ namespace EvdaTo.Mobile.ViewModels
         private List<EntityModel> availableEntityModels;
         private List<Group> availableGroups;
         private ObservableCollection<SavedSearch> savedSearches;
+        private readonly Task loadData;
 
         public SavedSearchesViewModel()
         {
@@ -37,9 +39,9 @@ namespace EvdaTo.Mobile.ViewModels
 
             Title = "Saved Searches";
 
-            // Runs without being awaited, so the available model and group lists stay null until
-            // both loads complete.
-            LoadDataAsync();
+            // Runs without being awaited; a saved search picked before both loads complete waits
+            // for them.
+            loadData = LoadDataAsync();
         }
 
         public INavigation Navigation { get; set; }
@@ -93,15 +95,28 @@ namespace EvdaTo.Mobile.ViewModels
             MessagingCenter.Send(this, "SavedSearchDeleted", savedSearch);
         }
 
-        private async void LoadDataAsync()
+        private async Task LoadDataAsync()
         {
-            availableEntityModels = await entityModelService.GetEntityModelsAsync(true);
+            try
+            {
+                availableEntityModels = await entityModelService.GetEntityModelsAsync(true);
 
-            availableGroups = await groupService.GetGroupsAsync(true);
+                availableGroups = await groupService.GetGroupsAsync(true);
+            }
+            catch (Exception ex)
+            {
+                // A failed load (e.g. no network) is shown instead of crashing the app; what did
+                // not load stays empty.
+                availableEntityModels ??= new List<EntityModel>();
+                availableGroups ??= new List<Group>();
+                DependencyService.Get<IToastService>().ShowLongMessage(Title, ex.Message, false);
+            }
         }
 
         private async Task OnSavedSearchSelected(SavedSearch savedSearch)
         {
+            await loadData;
+
             // Get the entity models referenced by the saved search.
             var selectedEntityModelIds = savedSearch.EntityModels.Select(em => em.EntityModelId);
 

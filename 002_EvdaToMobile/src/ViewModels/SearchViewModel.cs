@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
@@ -129,14 +130,22 @@ namespace EvdaTo.Mobile.ViewModels
 
         private async void LoadDataAsync()
         {
-            var accessibleLocationHierarchies = await locationHierarchyService.GetAccessibleLocationHierarchiesAsync();
-            LocationHierarchies = new ObservableCollection<LocationHierarchy>(accessibleLocationHierarchies);
+            try
+            {
+                var accessibleLocationHierarchies = await locationHierarchyService.GetAccessibleLocationHierarchiesAsync();
+                LocationHierarchies = new ObservableCollection<LocationHierarchy>(accessibleLocationHierarchies);
 
-            // The user's own location hierarchy is chosen first.
-            var defaultLocationHierarchyId = sessionService.CurrentUser.UserCustomer.LocationHierarchyId;
-            SelectedLocationHierarchy = accessibleLocationHierarchies.FirstOrDefault(lh => lh.Id == defaultLocationHierarchyId) ?? accessibleLocationHierarchies.FirstOrDefault();
+                // The user's own location hierarchy is chosen first.
+                var defaultLocationHierarchyId = sessionService.CurrentUser.UserCustomer.LocationHierarchyId;
+                SelectedLocationHierarchy = accessibleLocationHierarchies.FirstOrDefault(lh => lh.Id == defaultLocationHierarchyId) ?? accessibleLocationHierarchies.FirstOrDefault();
 
-            await RefreshRecentSearchesAsync();
+                await RefreshRecentSearchesAsync();
+            }
+            catch (Exception ex)
+            {
+                // A failed load (e.g. no network) is shown instead of crashing the app.
+                DependencyService.Get<IToastService>().ShowLongMessage(Title, ex.Message, false);
+            }
         }
 
         /// <summary>

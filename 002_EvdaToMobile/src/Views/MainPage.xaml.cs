@@ -91,6 +91,18 @@ namespace EvdaTo.Mobile.Views
             IsPresented = false;
         }
 
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+
+            // Replaced as the app's main page (signed out, or a tapped push made a new one): it
+            // stops listening, so each notification is toasted once.
+            if (Parent == null)
+            {
+                signalRService.NewNotificationReceived -= SignalRServiceOnNewNotificationReceived;
+            }
+        }
+
         private void SignalRServiceOnNewNotificationReceived(object sender, Lanvetix.Models.Notification e)
         {
             this.toastService.ShowLongMessage("New Notification", e.Message, true);

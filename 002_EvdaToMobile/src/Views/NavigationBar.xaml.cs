@@ -11,6 +11,7 @@ namespace EvdaTo.Mobile.Views
     public partial class NavigationBar : ContentView
     {
         private readonly ISessionService sessionService;
+        private readonly ISignalRService signalRService;
 
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(
             propertyName: "Title",
@@ -31,7 +32,7 @@ namespace EvdaTo.Mobile.Views
             // Draws the count already cached in the session once, so the badge is correct before
             // any live event arrives.
             RefreshOpenNotifications();
-            var signalRService = DependencyService.Get<ISignalRService>();
+            this.signalRService = DependencyService.Get<ISignalRService>();
             signalRService.NewNotificationReceived += SignalRServiceOnNewNotificationReceived;
             signalRService.DismissedNotificationReceived += SignalRServiceOnDismissedNotificationReceived;
 
@@ -42,6 +43,36 @@ namespace EvdaTo.Mobile.Views
 
         }
         
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+
+            // The bar's page holds it as its title view. While the page is hidden or thrown away the
+            // bar stops listening to the long-lived services, so they do not keep it alive; it
+            // listens again, and catches up, when the page shows.
+            if (Parent is Page page)
+            {
+                page.Appearing += Page_OnAppearing;
+                page.Disappearing += Page_OnDisappearing;
+            }
+        }
+
+        private void Page_OnAppearing(object sender, EventArgs e)
+        {
+            Page_OnDisappearing(sender, e);
+            this.sessionService.PropertyChanged += SessionServiceOnPropertyChanged;
+            signalRService.NewNotificationReceived += SignalRServiceOnNewNotificationReceived;
+            signalRService.DismissedNotificationReceived += SignalRServiceOnDismissedNotificationReceived;
+            RefreshOpenNotifications();
+        }
+
+        private void Page_OnDisappearing(object sender, EventArgs e)
+        {
+            this.sessionService.PropertyChanged -= SessionServiceOnPropertyChanged;
+            signalRService.NewNotificationReceived -= SignalRServiceOnNewNotificationReceived;
+            signalRService.DismissedNotificationReceived -= SignalRServiceOnDismissedNotificationReceived;
+        }
+
         private void SignalRServiceOnNewNotificationReceived(object sender, Notification e)
         {
             RefreshOpenNotifications();

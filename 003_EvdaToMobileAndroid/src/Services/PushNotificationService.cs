@@ -15,8 +15,9 @@ using EvdaTo.Mobile.Services;
 namespace EvdaTo.Mobile.Android.Services
 {
     /// <summary>
-    /// Android creates this service itself for incoming FCM intents, so mainActivity is static:
-    /// Initialize must run on an instance before any path that builds a notification.
+    /// Android creates this service itself for incoming FCM intents, so mainActivity and the shown
+    /// ids are static. Notifications are built on the application's context, which exists even
+    /// when no activity has started.
     /// </summary>
     [Service]
     [IntentFilter(new[] { "com.google.firebase.MESSAGING_EVENT" })]
@@ -27,8 +28,9 @@ namespace EvdaTo.Mobile.Android.Services
         private static MainActivity mainActivity;
 
         // Maps the server's string notification id to the int id Android needs for Notify and
-        // Cancel. Entries are never removed, so a repeated id is shown only once per instance.
-        private readonly ConcurrentDictionary<string, int> notificationIds = new ConcurrentDictionary<string, int>();
+        // Cancel, for every instance of the service in the process. Entries are never removed, so
+        // a repeated id is shown only once per process.
+        private static readonly ConcurrentDictionary<string, int> notificationIds = new ConcurrentDictionary<string, int>();
 
         public PushNotificationService()
         {
@@ -123,7 +125,7 @@ namespace EvdaTo.Mobile.Android.Services
 
         public void CancelPushNotification(string notificationId)
         {
-            // -1 marks an id this instance never showed; real ids from Random.Next are never
+            // -1 marks an id this process never showed; real ids from Random.Next are never
             // negative.
             int intId = notificationIds.GetValueOrDefault(notificationId, -1);
 
@@ -132,7 +134,7 @@ namespace EvdaTo.Mobile.Android.Services
                 return;
             }
 
-            NotificationManager notificationManager = NotificationManager.FromContext(mainActivity);
+            NotificationManager notificationManager = NotificationManager.FromContext(global::Android.App.Application.Context);
 
             notificationManager.Cancel(intId);
 
@@ -225,15 +227,15 @@ namespace EvdaTo.Mobile.Android.Services
             // Try - fails silently on collision in very rare cases.
             notificationIds.TryAdd(notificationId, intId);
 
-            var intent = new Intent(mainActivity, typeof(MainActivity));
+            var intent = new Intent(global::Android.App.Application.Context, typeof(MainActivity));
             intent.PutExtra("notificationId", notificationId);
 
             intent.AddFlags(ActivityFlags.ClearTop);
-            // Request code 0 with UpdateCurrent means every notification shares one PendingIntent,
-            // so its extras hold the most recent notificationId.
-            var pendingIntent = PendingIntent.GetActivity(mainActivity, 0, intent, PendingIntentFlags.UpdateCurrent);
+            // The notification's own id is the request code, so each notification keeps its own
+            // PendingIntent and a tap opens the app with that notification's id.
+            var pendingIntent = PendingIntent.GetActivity(global::Android.App.Application.Context, intId, intent, PendingIntentFlags.UpdateCurrent);
 
-            var notificationBuilder = new NotificationCompat.Builder(mainActivity, ChannelId);
+            var notificationBuilder = new NotificationCompat.Builder(global::Android.App.Application.Context, ChannelId);
 
             notificationBuilder.SetContentTitle($"Priority: {priority}")
                 .SetSmallIcon(Resource.Drawable.AppIcon)
@@ -242,7 +244,7 @@ namespace EvdaTo.Mobile.Android.Services
                 .SetShowWhen(false)
                 .SetContentIntent(pendingIntent);
 
-            NotificationManager notificationManager = NotificationManager.FromContext(mainActivity);
+            NotificationManager notificationManager = NotificationManager.FromContext(global::Android.App.Application.Context);
 
             notificationManager.Notify(intId, notificationBuilder.Build());
         }

@@ -47,12 +47,12 @@ namespace EvdaTo.Mobile.Android.Services
 
         private void PlaySound()
         {
-            // Uses the user's default notification tone; GetRingtone can return null when no tone
-            // is available, which would make Play throw.
+            // Uses the user's default notification tone; GetRingtone returns null when no tone is
+            // available, and then nothing plays.
             global::Android.Net.Uri notification = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
             Ringtone ringtone = RingtoneManager.GetRingtone(global::Android.App.Application.Context, notification);
 
-            ringtone.Play();
+            ringtone?.Play();
         }
     }
 }
