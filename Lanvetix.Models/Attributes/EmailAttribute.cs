@@ -13,8 +13,7 @@ namespace Lanvetix.Models.Attributes
             // Throws InvalidCastException if applied to a non-string property.
             if (!String.IsNullOrEmpty((string)value))
             {
-                EmailAddressAttribute emailAttribute = new EmailAddressAttribute();
-                if (!emailAttribute.IsValid(value))
+                if (!new EmailAddressAttribute().IsValid(value))
                 {
                     return new ValidationResult("The field is not a valid email address", new[] { validationContext.MemberName });
                 }

@@ -14,13 +14,13 @@ namespace Lanvetix.Models.Attributes
             if (!String.IsNullOrEmpty((string)value))
             {
                 string password = value.ToString();
-                var notHasLowerCase = new System.Text.RegularExpressions.Regex("[a-z]+");
-                var notHasUpperCase = new System.Text.RegularExpressions.Regex("[A-Z]+");
+                var hasLowerCase = new System.Text.RegularExpressions.Regex("[a-z]+");
+                var hasUpperCase = new System.Text.RegularExpressions.Regex("[A-Z]+");
                 // Only these symbols count; a digit or a space does not meet the symbol rule.
-                var notHasSpecial = new System.Text.RegularExpressions.Regex(@"[!@#$%^&*\(\)\?<>\-_+=\.]+");
+                var hasSpecial = new System.Text.RegularExpressions.Regex(@"[!@#$%^&*\(\)\?<>\-_+=\.]+");
 
-                var isValid = notHasLowerCase.IsMatch(password) && notHasUpperCase.IsMatch(password) &&
-                               notHasSpecial.IsMatch(password) && password.Length >= 8 && password.Length <= 25;
+                var isValid = hasLowerCase.IsMatch(password) && hasUpperCase.IsMatch(password) &&
+                              hasSpecial.IsMatch(password) && password.Length >= 8 && password.Length <= 25;
 
                 if (!isValid)
                 {

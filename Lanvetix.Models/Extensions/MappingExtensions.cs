@@ -53,12 +53,12 @@ namespace Lanvetix.Models.Extensions
         /// </summary>
         public static Point GetCenter(this Polygon polygon)
         {
-            var startX = polygon.Coordinates.Sum(x => x[0]) / polygon.Coordinates.GetLength(0);
-            var startY = polygon.Coordinates.Sum(y => y[1]) / polygon.Coordinates.GetLength(0);
+            var centerX = polygon.Coordinates.Sum(x => x[0]) / polygon.Coordinates.GetLength(0);
+            var centerY = polygon.Coordinates.Sum(y => y[1]) / polygon.Coordinates.GetLength(0);
             return new Point
             {
-                X = startX,
-                Y = startY
+                X = centerX,
+                Y = centerY
             };
         }
 

@@ -51,14 +51,14 @@ public static class NotificationExtensions
     
     public static string Flattened(this List<NotificationComment> comments)
     {
-        var comment = string.Empty;
-        foreach (var c in comments)
+        var flattened = string.Empty;
+        foreach (var comment in comments)
         {
-            var next = c.UserFullName + " - " + c.Comment;
+            var next = comment.UserFullName + " - " + comment.Comment;
             // For example, two comments give "A - hi, B - ok", and an empty list gives an empty
             // string.
-            comment = comment.Length == 0 ? next : $"{comment}, {next}";
+            flattened = flattened.Length == 0 ? next : $"{flattened}, {next}";
         }
-        return comment;
+        return flattened;
     }
 }

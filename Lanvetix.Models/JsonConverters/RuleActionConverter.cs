@@ -11,18 +11,17 @@ namespace Lanvetix.Models.JsonConverters
     {
         public override bool CanConvert(Type objectType)
         {
-            return objectType == (typeof(Rules.RuleActions.BaseRuleAction));
+            return objectType == typeof(Rules.RuleActions.BaseRuleAction);
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             var jObject = JObject.Load(reader);
-            var typeEnum = typeof(Rules.RuleActionType);
             // The property name is matched ignoring case, and the enum name is parsed
             // case-sensitively. A missing "ActionType" makes Enum.Parse throw
             // ArgumentNullException, and an unknown name throws ArgumentException before the
             // switch is reached.
-            var ruleActionType = (Rules.RuleActionType)Enum.Parse(typeEnum, jObject.GetValue("ActionType", StringComparison.OrdinalIgnoreCase)?.Value<string>());
+            var ruleActionType = (Rules.RuleActionType)Enum.Parse(typeof(Rules.RuleActionType), jObject.GetValue("ActionType", StringComparison.OrdinalIgnoreCase)?.Value<string>());
             switch (ruleActionType)
             {
                 case Rules.RuleActionType.CheckOut:

@@ -10,17 +10,16 @@ namespace Lanvetix.Models.JsonConverters
     {
         public override bool CanConvert(Type objectType)
         {
-            return objectType == (typeof(Rules.Conditions.BaseCondition));
+            return objectType == typeof(Rules.Conditions.BaseCondition);
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             var jObject = JObject.Load(reader);
-            var typeEnum = typeof(Rules.RuleConditionType);
             // A missing "ConditionType" makes Enum.Parse throw. An unlisted name throws inside
             // Enum.Parse too, so the default branch only sees parsed values that have no case
             // below.
-            var ruleConditionType = (Rules.RuleConditionType)Enum.Parse(typeEnum, jObject.GetValue("ConditionType", StringComparison.OrdinalIgnoreCase)?.Value<string>());
+            var ruleConditionType = (Rules.RuleConditionType)Enum.Parse(typeof(Rules.RuleConditionType), jObject.GetValue("ConditionType", StringComparison.OrdinalIgnoreCase)?.Value<string>());
             switch (ruleConditionType)
             {
                 case Rules.RuleConditionType.TransitionCondition:

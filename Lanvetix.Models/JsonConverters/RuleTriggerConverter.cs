@@ -11,16 +11,15 @@ namespace Lanvetix.Models.JsonConverters
     {
         public override bool CanConvert(Type objectType)
         {
-            return objectType == (typeof(Rules.Triggers.BaseRuleTrigger));
+            return objectType == typeof(Rules.Triggers.BaseRuleTrigger);
         }
 
         public override object ReadJson(JsonReader reader, Type objectType, object existingValue, JsonSerializer serializer)
         {
             var jObject = JObject.Load(reader);
-            var typeEnum = typeof(Rules.RuleTriggerType);
             // A missing "TriggerType" makes Enum.Parse throw ArgumentNullException. The property
             // name is matched ignoring case, but the value's case must match the enum name.
-            var ruleTriggerType = (Rules.RuleTriggerType)Enum.Parse(typeEnum, jObject.GetValue("TriggerType", StringComparison.OrdinalIgnoreCase)?.Value<string>());
+            var ruleTriggerType = (Rules.RuleTriggerType)Enum.Parse(typeof(Rules.RuleTriggerType), jObject.GetValue("TriggerType", StringComparison.OrdinalIgnoreCase)?.Value<string>());
             switch (ruleTriggerType)
             {
                 case Rules.RuleTriggerType.ButtonPress:

@@ -20,44 +20,43 @@ namespace Lanvetix.Models.Bus.Messages.DeadLetter
         /// </summary>
         public DeadLetterBusMessage CreateRetryMessage()
         {
-            // Despite the name this holds whole seconds: 3500 ms away gives 3.5, cast to 3, which
-            // picks the 2-second type.
-            var msTillRetry = (int) (RetryDateTime.Subtract(DateTime.UtcNow).TotalMilliseconds / 1000);
+            // Whole seconds: 3500 ms away gives 3.5, cast to 3, which picks the 2-second type.
+            var secondsTillRetry = (int) (RetryDateTime.Subtract(DateTime.UtcNow).TotalMilliseconds / 1000);
 
             DeadLetterBusMessage newMessage;
 
             // A retry time already past gives a negative count and also lands in the 1-second
             // type.
-            if (msTillRetry < 2)
+            if (secondsTillRetry < 2)
             {
                 newMessage = new DeadLetterBusMessage_1s();
             }
-            else if (msTillRetry < 4)
+            else if (secondsTillRetry < 4)
             {
                 newMessage = new DeadLetterBusMessage_2s();
             }
-            else if (msTillRetry < 8)
+            else if (secondsTillRetry < 8)
             {
                 newMessage = new DeadLetterBusMessage_4s();
             }
-            else if (msTillRetry < 16)
+            else if (secondsTillRetry < 16)
             {
                 newMessage = new DeadLetterBusMessage_8s();
             }
-            else if (msTillRetry < 30)
+            else if (secondsTillRetry < 30)
             {
                 newMessage = new DeadLetterBusMessage_16s();
             }
-            else if (msTillRetry < 60)
+            else if (secondsTillRetry < 60)
             {
                 newMessage = new DeadLetterBusMessage_30s();
             }
-            else if (msTillRetry < 3600)
+            else if (secondsTillRetry < 3600)
             {
                 // Anything from 60 seconds up to an hour goes to the 1-minute type.
                 newMessage = new DeadLetterBusMessage_1m();
             }
-            else if (msTillRetry < 86400)
+            else if (secondsTillRetry < 86400)
             {
                 // Anything from an hour up to a day goes to the 1-hour type; later still goes to
                 // the 1-day type.
