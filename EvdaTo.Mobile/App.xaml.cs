@@ -8,6 +8,7 @@ using MonkeyCache.FileStore;
 using Plugin.Settings;
 using Xamarin.Forms;
 using EvdaTo.Mobile.Data;
+using EvdaTo.Mobile.Models;
 using EvdaTo.Mobile.Models.Constants;
 using EvdaTo.Mobile.Services;
 using EvdaTo.Mobile.Views;
@@ -25,7 +26,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<AuthenticationService>(
                 this,
-                "LoggedIn",
+                MessagingCenterMessage.Authentication.LoggedIn,
                 (authenticationService) =>
                 {
                     MainPage = new MainPage(false);
@@ -33,7 +34,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<AuthenticationService>(
                 this,
-                "LoggedOut",
+                MessagingCenterMessage.Authentication.LoggedOut,
                 (authenticationService) =>
                 {
                     MainPage = new LoginPage();
@@ -41,7 +42,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<AuthenticationService>(
                 this,
-                "LoginFailed",
+                MessagingCenterMessage.Authentication.LoginFailed,
                 (authenticationService) =>
                 {
                     MainPage = new LoginPage();
@@ -49,7 +50,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<AuthenticationService>(
                 this,
-                "ExternalLoginFailed",
+                MessagingCenterMessage.Authentication.ExternalLoginFailed,
                 (authenticationService) =>
                 {
                     MainPage = new LoginPage();
@@ -57,7 +58,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<AuthenticationService>(
                 this,
-                "ShowExternalLoginForm",
+                MessagingCenterMessage.Authentication.ShowExternalLoginForm,
                 (authenticationService) =>
                 {
                     MainPage = new SamlLoginPage();
@@ -65,7 +66,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<AuthenticationService>(
                 this,
-                "ShowExternalLogoutForm",
+                MessagingCenterMessage.Authentication.ShowExternalLogoutForm,
                 (authenticationService) =>
                 {
                     MainPage = new SamlLoginPage();
@@ -73,7 +74,7 @@ namespace EvdaTo.Mobile
 
             MessagingCenter.Subscribe<IPushNotificationService>(
                 this,
-                "PushNotificationTapped",
+                MessagingCenterMessage.PushNotification.Tapped,
                 (pushNotificationService) =>
                 {
                     MainPage = new MainPage(true);

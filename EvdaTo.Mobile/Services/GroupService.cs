@@ -72,7 +72,7 @@ namespace EvdaTo.Mobile.Services
             }
             
             // Loop through each provided allowed typeId and grab all groups that include it as an allowed type
-            var allGroupIdsForAllowedType = new List<Group>();
+            var allGroupsForAllowedTypes = new List<Group>();
             foreach (var allowedTypeId in allowedTypes)
             {
                 // A group matching several allowed types is added once per match, hence the
@@ -80,11 +80,11 @@ namespace EvdaTo.Mobile.Services
                 var groupsForAllowedType = allFlattenedGroups.Where(g =>
                     g.AllowedTypes.Any(allowedType => allowedType == allowedTypeId));
                 
-                allGroupIdsForAllowedType.AddRange(groupsForAllowedType);
+                allGroupsForAllowedTypes.AddRange(groupsForAllowedType);
             }
             
             // Filter list to be distinct due to overlap
-            return allGroupIdsForAllowedType.Distinct().ToList();
+            return allGroupsForAllowedTypes.Distinct().ToList();
         }
 
         private async Task<List<Group>> GetGroupsByLocationHierarchyId(List<Group> allFlattenedGroups,
@@ -99,16 +99,13 @@ namespace EvdaTo.Mobile.Services
             
             // Get list of all LocationHierarchies (flattened) for the provided starting location hierarchy
             var allLocationHierarchies =
-                await locationHierarchyService.GetAccessibleLocationHierarchiesAsync(startingLocationHierarchyId, includeAnscestors: true);
+                await locationHierarchyService.GetAccessibleLocationHierarchiesAsync(startingLocationHierarchyId, includeAncestors: true);
             // Ancestors are requested too, so groups attached to areas above the starting one are
             // kept.
             var accessibleLocationHierarchyIds = allLocationHierarchies.Select(l => l.Id).ToList();
             
             // Filter all flattened groups by accessibleLocationHierarchyIds
-            var groups =
-                allFlattenedGroups.Where(g => accessibleLocationHierarchyIds.Contains(g.LocationHierarchyId)).ToList();
-
-            return groups;
+            return allFlattenedGroups.Where(g => accessibleLocationHierarchyIds.Contains(g.LocationHierarchyId)).ToList();
         }
 
         private List<Group> GetDescendantGroups(string startingGroupId, List<Group> groups)  

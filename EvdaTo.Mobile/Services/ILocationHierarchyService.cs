@@ -10,10 +10,6 @@ namespace EvdaTo.Mobile.Services
         /// flattenList defaults to true.
         /// </summary>
         Task<List<LocationHierarchy>> GetLocationHierarchiesAsync(bool flattenList = true);
-        /// <summary>
-        /// The parameter name includeAnscestors is spelled this way. Named arguments must use that
-        /// spelling.
-        /// </summary>
-        Task<List<LocationHierarchy>> GetAccessibleLocationHierarchiesAsync(string startingLocationHierarchyId = null, bool includeAnscestors = true);
+        Task<List<LocationHierarchy>> GetAccessibleLocationHierarchiesAsync(string startingLocationHierarchyId = null, bool includeAncestors = true);
     }
 }

@@ -29,7 +29,7 @@ namespace EvdaTo.Mobile.Services
             return flattenList ? Flatten(tree) : tree;
         }
 
-        public async Task<List<LocationHierarchy>> GetAccessibleLocationHierarchiesAsync(string startingLocationHierarchyId = null, bool includeAnscestors = true)
+        public async Task<List<LocationHierarchy>> GetAccessibleLocationHierarchiesAsync(string startingLocationHierarchyId = null, bool includeAncestors = true)
         {
             startingLocationHierarchyId = startingLocationHierarchyId ?? sessionService.CurrentUser.UserCustomer.LocationHierarchyId;
 
@@ -43,7 +43,7 @@ namespace EvdaTo.Mobile.Services
             // The starting hierarchy with everything beneath it, then, when asked, the chain of
             // parents up to the root (not the parents' other branches).
             var accessible = Flatten(new List<LocationHierarchy> { startingLocationHierarchy });
-            if (includeAnscestors)
+            if (includeAncestors)
             {
                 var parent = allLocationHierarchies.FirstOrDefault(l => l.Id == startingLocationHierarchy.ParentId);
                 while (parent != null)

@@ -15,6 +15,8 @@ using System.Runtime.CompilerServices;
 using Xamarin.Essentials;
 using Xamarin.Forms;
 using EvdaTo.Mobile.Helpers;
+using EvdaTo.Mobile.Models;
+using EvdaTo.Mobile.Models.Constants;
 using EvdaTo.Mobile.Models.Exceptions;
 
 namespace EvdaTo.Mobile.Services
@@ -29,40 +31,40 @@ namespace EvdaTo.Mobile.Services
         {
             // This default is used until a value is stored, and it matches the Live case in
             // ChangeEnvironmentTo. Keep the two in step.
-            get => AppSettings.GetValueOrDefault("zf-base-api-url", "https://web.flightdesk.example/api/v2/");
+            get => AppSettings.GetValueOrDefault(SettingKey.BaseApiUrl, "https://web.flightdesk.example/api/v2/");
             set
             {
-                AppSettings.AddOrUpdateValue("zf-base-api-url", value);
+                AppSettings.AddOrUpdateValue(SettingKey.BaseApiUrl, value);
                 NotifyPropertyChanged();
             }
         }
 
         public string BaseSignalRUrl
         {
-            get => AppSettings.GetValueOrDefault("zf-base-signalr-url", "https://signalr.flightdesk.example/v1");
+            get => AppSettings.GetValueOrDefault(SettingKey.BaseSignalRUrl, "https://signalr.flightdesk.example/v1");
             set
             {
-                AppSettings.AddOrUpdateValue("zf-base-signalr-url", value);
+                AppSettings.AddOrUpdateValue(SettingKey.BaseSignalRUrl, value);
                 NotifyPropertyChanged();
             }
         }
 
         public string AzureNotificationHubConnectionString
         {
-            get => AppSettings.GetValueOrDefault("zf-ans-connection-string", "Endpoint=sb://notifications-live.flightdesk.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=<live-shared-access-key>    ");
+            get => AppSettings.GetValueOrDefault(SettingKey.AzureNotificationHubConnectionString, "Endpoint=sb://notifications-live.flightdesk.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=<live-shared-access-key>    ");
             set
             {
-                AppSettings.AddOrUpdateValue("zf-ans-connection-string", value);
+                AppSettings.AddOrUpdateValue(SettingKey.AzureNotificationHubConnectionString, value);
                 NotifyPropertyChanged();
             }
         }
 
         public string AzureNotificationHubName
         {
-            get => AppSettings.GetValueOrDefault("zf-ans-name", "notifications-live");
+            get => AppSettings.GetValueOrDefault(SettingKey.AzureNotificationHubName, "notifications-live");
             set
             {
-                AppSettings.AddOrUpdateValue("zf-ans-name", value);
+                AppSettings.AddOrUpdateValue(SettingKey.AzureNotificationHubName, value);
                 NotifyPropertyChanged();
             }
         }
@@ -74,20 +76,20 @@ namespace EvdaTo.Mobile.Services
         public string AuthenticationToken
         {
             // This blocks the calling thread and reads secure storage again on every get.
-            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync("zf-authentication-token"));
+            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync(SettingKey.AuthenticationToken));
             set
             {
-                UpdateSecureStorage("zf-authentication-token", value);
+                UpdateSecureStorage(SettingKey.AuthenticationToken, value);
                 NotifyPropertyChanged();
             }
         }
 
         public string CompanyCode
         {
-            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync("zf-company-code"));
+            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync(SettingKey.CompanyCode));
             set
             {
-                UpdateSecureStorage("zf-company-code", value);
+                UpdateSecureStorage(SettingKey.CompanyCode, value);
                 NotifyPropertyChanged();
             }
         }
@@ -97,21 +99,21 @@ namespace EvdaTo.Mobile.Services
             get
             {
                 // A missing or unparsable value gives false.
-                bool.TryParse(TaskHelper.RunSynchronously(() => SecureStorage.GetAsync("zf-use-external-login-provider")), out var result);
+                bool.TryParse(TaskHelper.RunSynchronously(() => SecureStorage.GetAsync(SettingKey.UseExternalLoginProvider)), out var result);
                 return result;
             }
             set
             {
-                UpdateSecureStorage("zf-use-external-login-provider", value.ToString());
+                UpdateSecureStorage(SettingKey.UseExternalLoginProvider, value.ToString());
                 NotifyPropertyChanged();
             }
         }
 
         public string PushNotificationDeviceToken
         {
-            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync("zf-push-notification-device-token"));
+            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync(SettingKey.PushNotificationDeviceToken));
             // Unlike the other properties, this raises no change notification.
-            set => UpdateSecureStorage("zf-push-notification-device-token", value);
+            set => UpdateSecureStorage(SettingKey.PushNotificationDeviceToken, value);
         }
 
         #endregion
@@ -123,10 +125,10 @@ namespace EvdaTo.Mobile.Services
 
         public string UserId
         {
-            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync("zf-user-id"));
+            get => TaskHelper.RunSynchronously(() => SecureStorage.GetAsync(SettingKey.UserId));
             set
             {
-                UpdateSecureStorage("zf-user-id", value);
+                UpdateSecureStorage(SettingKey.UserId, value);
                 NotifyPropertyChanged();
             }
         }
@@ -150,7 +152,7 @@ namespace EvdaTo.Mobile.Services
                 NotifyPropertyChanged();
                 // Sent after the property notification, so subscribers already see the sorted
                 // collection.
-                MessagingCenter.Send(this, "CachedOpenNotificationsRefreshed");
+                MessagingCenter.Send(this, MessagingCenterMessage.Notification.Refreshed);
             }
         }
 
@@ -178,21 +180,21 @@ namespace EvdaTo.Mobile.Services
 
             switch (environment)
             {
-                case "Live":
+                case Models.Constants.Environment.Live:
                     // LIVE
                     AzureNotificationHubConnectionString = "Endpoint=sb://notifications-live.flightdesk.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=<live-shared-access-key>    ";
                     AzureNotificationHubName = "notifications-live";
                     BaseApiUrl = "https://web.flightdesk.example/api/v2/";
                     BaseSignalRUrl = "https://signalr.flightdesk.example/v1";
                     break;
-                case "Test":
+                case Models.Constants.Environment.Test:
                     // TEST
                     AzureNotificationHubConnectionString = "Endpoint=sb://notifications-test.flightdesk.example/;SharedAccessKeyName=DefaultListenSharedAccessSignature;SharedAccessKey=<test-shared-access-key>";
                     AzureNotificationHubName = "notifications-test";
                     BaseApiUrl = "https://test.web.flightdesk.example/api/v2/";
                     BaseSignalRUrl = "https://test.signalr.flightdesk.example/v1";
                     break;
-                case "Development":
+                case Models.Constants.Environment.Development:
                     // DEVELOPMENT
                     AzureNotificationHubConnectionString = "";
                     AzureNotificationHubName = "";

@@ -46,13 +46,13 @@ namespace EvdaTo.Mobile.ViewModels
             if (Debugger.IsAttached)
             {
                 CanChangeEnvironment = true;
-                SelectedEnvironment = "Development";
+                SelectedEnvironment = Models.Constants.Environment.Development;
                 Username = "";
                 Password = "";
             }
             else
             {
-                SelectedEnvironment = "Live";
+                SelectedEnvironment = Models.Constants.Environment.Live;
             }
 
             // Prefills the company code from the session so the last value is kept between
@@ -129,9 +129,9 @@ namespace EvdaTo.Mobile.ViewModels
         /// </summary>
         public System.Collections.Generic.IEnumerable<string> Environments => new System.Collections.Generic.List<string>
         {
-            "Live",
-            "Test",
-            "Development"
+            Models.Constants.Environment.Live,
+            Models.Constants.Environment.Test,
+            Models.Constants.Environment.Development
         };
 
         private async Task SignInAsync()
@@ -189,8 +189,7 @@ namespace EvdaTo.Mobile.ViewModels
 
         private string GetVersion()
         {
-            var version = $"{AppInfo.VersionString} (Build {AppInfo.BuildString})";
-            return version;
+            return $"{AppInfo.VersionString} (Build {AppInfo.BuildString})";
         }
     }
 }

@@ -46,20 +46,20 @@ namespace EvdaTo.Mobile.ViewModels
             // selected and search disabled.
             MessagingCenter.Subscribe<MapSelectionViewModel, string>(
                 this,
-                "MapSelected",
+                MessagingCenterMessage.Search.MapSelected,
                 (mapViewModel, selectedMapId) =>
                 {
                     SelectedMap = availableMaps.FirstOrDefault(m => m.Id == selectedMapId);
                     EvaluateIfSearchIsAllowed();
                 });
 
-            MessagingCenter.Subscribe<GroupSelectionViewModel, List<Lanvetix.Models.Group>>(this, "GroupsSelected",
+            MessagingCenter.Subscribe<GroupSelectionViewModel, List<Lanvetix.Models.Group>>(this, MessagingCenterMessage.Search.GroupsSelected,
                 (groupSelectionViewModel, selectedGroups) =>
                 {
                     this.selectedGroups = selectedGroups;
                 });
 
-            MessagingCenter.Subscribe<EntityModelSelectionViewModel, List<EntityModel>>(this, "EntityModelsSelected",
+            MessagingCenter.Subscribe<EntityModelSelectionViewModel, List<EntityModel>>(this, MessagingCenterMessage.Search.EntityModelsSelected,
                 (entityModelSelectionViewModel, selectedEntityModels) =>
                 {
                     this.selectedEntityModels = selectedEntityModels;
@@ -152,11 +152,9 @@ namespace EvdaTo.Mobile.ViewModels
                 var groups = await groupService.GetGroupsAsync(true);
 
                 // The item type ids are passed as the applicable ids when filtering groups.
-                var applicableGroupIds = availableEntityModels.Select(m => m.Id).Distinct().ToList();
-                var filteredGroups =
-                    await groupService.FilterGroupsAsync(groups, defaultLocationHierarchyId, applicableGroupIds);
-
-                availableGroups = filteredGroups;
+                var applicableEntityModelIds = availableEntityModels.Select(m => m.Id).Distinct().ToList();
+                availableGroups =
+                    await groupService.FilterGroupsAsync(groups, defaultLocationHierarchyId, applicableEntityModelIds);
             }
             catch (Exception ex)
             {
@@ -178,10 +176,10 @@ namespace EvdaTo.Mobile.ViewModels
 
             // Groups whose parent is one of the chosen groups are added, so choosing a parent also
             // searches its child groups one level down.
-            var selectedGroupParentEntities = availableGroups.Where(g =>
+            var childGroupsOfSelectedGroups = availableGroups.Where(g =>
                 this.selectedGroups.Any(group => group.Id == g.ParentId));
 
-            var selectedGroups = this.selectedGroups.Concat(selectedGroupParentEntities).ToList();
+            var selectedGroups = this.selectedGroups.Concat(childGroupsOfSelectedGroups).ToList();
 
             MapEntitySearchRequest searchRequest = new MapEntitySearchRequest
             {

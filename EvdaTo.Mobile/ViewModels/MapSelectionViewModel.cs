@@ -5,6 +5,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using System.Windows.Input;
 using Lanvetix.Models;
+using EvdaTo.Mobile.Models;
 using EvdaTo.Mobile.Models.Search;
 using EvdaTo.Mobile.Services;
 using Newtonsoft.Json;
@@ -127,12 +128,12 @@ namespace EvdaTo.Mobile.ViewModels
             {
                 // Groups are matched by hierarchy name, so two hierarchies with the same name
                 // would refill from the first one.
-                var allMaps = allGroupedMaps.FirstOrDefault(mg => mg.LocationHierarchyName == tappedMapsGroup.LocationHierarchyName);
+                var allMapsGroup = allGroupedMaps.FirstOrDefault(mg => mg.LocationHierarchyName == tappedMapsGroup.LocationHierarchyName);
 
-                allMaps.IsCollapsed = !tappedMapsGroup.IsCollapsed;
-                allMaps.IsExpanded = !tappedMapsGroup.IsExpanded;
+                allMapsGroup.IsCollapsed = !tappedMapsGroup.IsCollapsed;
+                allMapsGroup.IsExpanded = !tappedMapsGroup.IsExpanded;
 
-                foreach (var map in allMaps)
+                foreach (var map in allMapsGroup)
                 {
                     // The items from the full copy are re-added, so selection changes made while
                     // expanded are only kept because the copy is updated on each tap.
@@ -177,7 +178,7 @@ namespace EvdaTo.Mobile.ViewModels
         private async Task OnDoneButtonTapped()
         {
             await Navigation.PopModalAsync();
-            MessagingCenter.Send(this, "MapSelected", SelectedMapId);
+            MessagingCenter.Send(this, MessagingCenterMessage.Search.MapSelected, SelectedMapId);
         }
     }
 }

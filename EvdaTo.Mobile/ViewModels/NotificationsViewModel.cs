@@ -39,11 +39,9 @@ namespace EvdaTo.Mobile.ViewModels
             // open notifications are showing.
             MessagingCenter.Subscribe<SessionService>(
                 this,
-                "CachedOpenNotificationsRefreshed",
-                (sessionService) =>
+                MessagingCenterMessage.Notification.Refreshed,
+                (sender) =>
                 {
-                    // Reads the injected session service field, not the message sender, which the
-                    // lambda parameter shadows.
                     if (!IsShowingDismissedNotifications)
                     {
                         Notifications = this.sessionService.OpenNotifications;
@@ -83,10 +81,10 @@ namespace EvdaTo.Mobile.ViewModels
             // binding evaluation.
             get => new Command<Notification>(async (notification) =>
             {
-                var actions = new List<string>(new string[]
+                var actions = new List<string>
                 {
                     "View"
-                });
+                };
 
                 // Dismissed notifications only offer viewing and appending a comment; dismissal
                 // and map actions apply to open ones.
@@ -162,9 +160,7 @@ namespace EvdaTo.Mobile.ViewModels
                         // command without doing anything.
                         if (notification.Cause is RuleEntityCause cause)
                         {
-                            string entityId = cause.EntityId;
-
-                            var entity = await entityModelService.GetEntityAsync(entityId);
+                            var entity = await entityModelService.GetEntityAsync(cause.EntityId);
 
                             var locationString = entity.GetFieldsByDescriptors(Descriptor.GeoLocation).FirstOrDefault()?.Value?.ToString();
                             // An entity without a geolocation field, or with an empty value, gets

@@ -11,6 +11,7 @@ namespace EvdaTo.Mobile.ViewModels
 
     using Lanvetix.Models;
 
+    using EvdaTo.Mobile.Models;
     using EvdaTo.Mobile.Models.Search;
     using EvdaTo.Mobile.Services;
     using EvdaTo.Mobile.Views;
@@ -87,12 +88,12 @@ namespace EvdaTo.Mobile.ViewModels
             // Delete the saved search from the database
             await searchService.DeleteSavedSearchAsync(savedSearch.Id);
 
-            // Delete it from the frotned collection
+            // Delete it from the frontend collection
             SavedSearches.Remove(savedSearch);
 
             // Tells other subscribers the search is gone, for example so they can clear it if it
             // is active.
-            MessagingCenter.Send(this, "SavedSearchDeleted", savedSearch);
+            MessagingCenter.Send(this, MessagingCenterMessage.Search.SavedSearchDeleted, savedSearch);
         }
 
         private async Task LoadDataAsync()
@@ -139,7 +140,7 @@ namespace EvdaTo.Mobile.ViewModels
 
             // Broadcast before navigating so subscribers can take up the request before the
             // results page runs the search.
-            MessagingCenter.Send(this, "SavedSearchSelected", searchRequest);
+            MessagingCenter.Send(this, MessagingCenterMessage.Search.SavedSearchSelected, searchRequest);
 
             var searchResultsPage = new SearchResultsPage();
 

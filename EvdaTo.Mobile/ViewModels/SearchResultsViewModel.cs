@@ -126,7 +126,7 @@ namespace EvdaTo.Mobile.ViewModels
             // Setting the id on the stored request makes IsSavedSearch true from now on.
             searchRequest.SavedSearchId = savedSearch.Id;
             OnPropertyChanged(nameof(IsSavedSearch));
-            MessagingCenter.Send(this, "SavedSearchCreated", savedSearch);
+            MessagingCenter.Send(this, MessagingCenterMessage.Search.SavedSearchCreated, savedSearch);
         }
 
         /// <summary>
@@ -230,7 +230,7 @@ namespace EvdaTo.Mobile.ViewModels
 
                 if (locationHierarchyResults.Count > 0)
                 {
-                    var grp = new EntitySearchResultsGroup
+                    var resultsGroup = new EntitySearchResultsGroup
                     {
                         LocationHierarchy = locationHierarchy.Name,
                         IsExpanded = true,
@@ -239,19 +239,19 @@ namespace EvdaTo.Mobile.ViewModels
 
                     foreach (var searchResult in locationHierarchyResults)
                     {
-                        grp.Add(searchResult);
+                        resultsGroup.Add(searchResult);
                     }
 
-                    GroupedEntitySearchResults.Add(grp);
+                    GroupedEntitySearchResults.Add(resultsGroup);
 
                     // Round-trips the group through JSON to get a second group object holding the
                     // same results, kept in allGroupedEntitySearchResults. Collapsing clears the
                     // displayed group, and this copy is what refills it on expand.
-                    var tenSearchResultsGroup = JsonConvert.DeserializeObject<EntitySearchResultsGroup>(JsonConvert.SerializeObject(grp));
-                    tenSearchResultsGroup.LocationHierarchy = locationHierarchy.Name;
-                    tenSearchResultsGroup.IsExpanded = true;
+                    var fullResultsGroup = JsonConvert.DeserializeObject<EntitySearchResultsGroup>(JsonConvert.SerializeObject(resultsGroup));
+                    fullResultsGroup.LocationHierarchy = locationHierarchy.Name;
+                    fullResultsGroup.IsExpanded = true;
 
-                    allGroupedEntitySearchResults.Add(tenSearchResultsGroup);
+                    allGroupedEntitySearchResults.Add(fullResultsGroup);
                 }
             }
         }

@@ -46,8 +46,8 @@ namespace EvdaTo.Mobile.Views
 
         async Task ScrollToCenterOfMapAsync()
         {
-            int mapWidth = (int)(viewModel.Map.Width ?? 0);
-            int mapHeight = (int)(viewModel.Map.Height ?? 0);
+            int mapWidth = viewModel.Map.Width ?? 0;
+            int mapHeight = viewModel.Map.Height ?? 0;
 
             double centerOfThePageX = PageWrapper.Width / 2;
             // mapWidth is an int, so this halves with integer division: 1001 gives 500.
@@ -67,20 +67,20 @@ namespace EvdaTo.Mobile.Views
         async Task ScrollToMapEntityAsync(MobileMapEntity mobileMapEntity)
         {
             double scale = FloorMapLayout.Scale;
-            double centerOfThePageX = PageWrapper.Width;
-            double centerOfThePageY = PageWrapper.Height;
+            double pageWidth = PageWrapper.Width;
+            double pageHeight = PageWrapper.Height;
 
-            double centerOfThePageWidth = centerOfThePageX / 2;
+            double centerOfThePageX = pageWidth / 2;
             double centerOfTheMapEntityX = mobileMapEntity.X * scale;
 
             // The pinch corrections offset the shift from scaling around a non-zero anchor. For
             // example, page width 400, X 100 and scale 2 give 200 - 200 + scaleCorrectionX.
-            double translationX = centerOfThePageWidth - centerOfTheMapEntityX + scaleCorrectionX;
+            double translationX = centerOfThePageX - centerOfTheMapEntityX + scaleCorrectionX;
 
-            double centerOfThePageHeight = centerOfThePageY / 2;
+            double centerOfThePageY = pageHeight / 2;
             double centerOfTheMapEntityY = mobileMapEntity.Y * scale;
 
-            double translationY = centerOfThePageHeight - centerOfTheMapEntityY + scaleCorrectionY;
+            double translationY = centerOfThePageY - centerOfTheMapEntityY + scaleCorrectionY;
             
             await FloorMapLayout.TranslateTo(translationX, translationY, 200);
         }
@@ -88,21 +88,21 @@ namespace EvdaTo.Mobile.Views
         private void OnPanUpdated(object sender, PanUpdatedEventArgs e)
         {
             double scale = FloorMapLayout.Scale;
-            double centerOfPageWidth = PageWrapper.Width;
-            double centerOfPageHeight = PageWrapper.Height;
+            double pageWidth = PageWrapper.Width;
+            double pageHeight = PageWrapper.Height;
 
-            int mapWidth = (int)(viewModel.Map.Width ?? 0);
-            int mapHeight = (int)(viewModel.Map.Height ?? 0);
+            int mapWidth = viewModel.Map.Width ?? 0;
+            int mapHeight = viewModel.Map.Height ?? 0;
 
-            // Contraint the floor map position within display boundaries by providing minimum (clampMinX) and maximum (clampMaxX) values - Horizontal clamping
-            double clampMinX = centerOfPageWidth / 2 - mapWidth * scale + scaleCorrectionX;
+            // Constrain the floor map position within display boundaries by providing minimum (clampMinX) and maximum (clampMaxX) values - Horizontal clamping
+            double clampMinX = pageWidth / 2 - mapWidth * scale + scaleCorrectionX;
             // The map can move until either edge reaches the page centre. Page width 400, map 1000
             // and scale 1 give a range of -800 to 200.
-            double clampMaxX = centerOfPageWidth / 2 + scaleCorrectionX;
+            double clampMaxX = pageWidth / 2 + scaleCorrectionX;
 
-            // Contraint the floor map position within display boundaries by providing minimum (clampMinY) and maximum (clampMaxY) values - Vertical clamping
-            double clampMinY = centerOfPageHeight / 2 - mapHeight * scale + scaleCorrectionY;
-            double clampMaxY = centerOfPageHeight / 2 + scaleCorrectionY;
+            // Constrain the floor map position within display boundaries by providing minimum (clampMinY) and maximum (clampMaxY) values - Vertical clamping
+            double clampMinY = pageHeight / 2 - mapHeight * scale + scaleCorrectionY;
+            double clampMaxY = pageHeight / 2 + scaleCorrectionY;
 
             switch (e.StatusType)
             {
@@ -156,8 +156,8 @@ namespace EvdaTo.Mobile.Views
                 case GestureStatus.Running:
 
                     // Calculate and set new scale based on previous scale and the new calculation of the scale. Limit the boundaries to scaleMin and scaleMax
-                    double calculateScale = FloorMapLayout.Scale + (e.Scale - 1) * scaleStart;
-                    FloorMapLayout.Scale = Clamp(calculateScale, scaleMin, scaleMax);
+                    double newScale = FloorMapLayout.Scale + (e.Scale - 1) * scaleStart;
+                    FloorMapLayout.Scale = Clamp(newScale, scaleMin, scaleMax);
 
                     break;
 
@@ -169,8 +169,8 @@ namespace EvdaTo.Mobile.Views
                         return;
                     }
 
-                    int mapWidth = (int)(viewModel.Map.Width ?? 0);
-                    int mapHeight = (int)(viewModel.Map.Height ?? 0);
+                    int mapWidth = viewModel.Map.Width ?? 0;
+                    int mapHeight = viewModel.Map.Height ?? 0;
 
                     // Calculate and provide AnchorX and AnchorY scale correction
                     double scaleDifference = FloorMapLayout.Scale - scaleStart;

@@ -32,10 +32,10 @@ namespace EvdaTo.Mobile.Views
                 }
 
                 // If no notifications item exists, nothing is left selected.
-                var checkInMenuItem = viewModel.MenuItems.FirstOrDefault(m => m.Id == PageType.Notifications);
-                if (checkInMenuItem != null)
+                var notificationsMenuItem = viewModel.MenuItems.FirstOrDefault(m => m.Id == PageType.Notifications);
+                if (notificationsMenuItem != null)
                 {
-                    checkInMenuItem.IsSelected = true;
+                    notificationsMenuItem.IsSelected = true;
                 }
             }
 

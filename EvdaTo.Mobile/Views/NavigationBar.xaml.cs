@@ -38,8 +38,8 @@ namespace EvdaTo.Mobile.Views
 
             // MessagingCenter matches on both the sender type and the message string, so the
             // publisher must send exactly "NotificationDismissed" as a NotificationService.
-            MessagingCenter.Subscribe<NotificationService>(this, "NotificationDismissed", (notificationService) => { RefreshOpenNotifications(); });
-            MessagingCenter.Subscribe<SessionService>(this, "CachedOpenNotificationsRefreshed", sessionService => RefreshOpenNotifications());
+            MessagingCenter.Subscribe<NotificationService>(this, MessagingCenterMessage.Notification.Dismissed, (notificationService) => { RefreshOpenNotifications(); });
+            MessagingCenter.Subscribe<SessionService>(this, MessagingCenterMessage.Notification.Refreshed, sessionService => RefreshOpenNotifications());
 
         }
         
@@ -106,9 +106,7 @@ namespace EvdaTo.Mobile.Views
 
         private void NotificationImage_OnTapped(object sender, EventArgs e)
         {
-            var navigationView = new NotificationsPage();
-
-            Navigation.PushAsync(navigationView);
+            Navigation.PushAsync(new NotificationsPage());
         }
 
         private void RefreshOpenNotifications()

@@ -118,7 +118,7 @@ namespace EvdaTo.Mobile.Tests
             var accessible = Call(app, () => hierarchies.GetAccessibleLocationHierarchiesAsync());
             Assert.Equal(new[] { "lh-north", "lh-north-east", "lh-north-east-1", "lh-north-east-2" }, Ids(accessible, l => l.Id).OrderBy(i => i));
 
-            var westOnly = Call(app, () => hierarchies.GetAccessibleLocationHierarchiesAsync("lh-north-west", includeAnscestors: false));
+            var westOnly = Call(app, () => hierarchies.GetAccessibleLocationHierarchiesAsync("lh-north-west", includeAncestors: false));
             Assert.Equal(new[] { "lh-north-west", "lh-north-west-1" }, Ids(westOnly, l => l.Id));
 
             Assert.Empty(Call(app, () => hierarchies.GetAccessibleLocationHierarchiesAsync("no-such-area")));
