@@ -119,7 +119,7 @@ namespace EvdaTo.Mobile.Android
             {
                 // Runs the asynchronous sign-out to completion before the rethrow ends the
                 // process.
-                TaskHelper.RunSynchronously((() => authService.LogoutAsync()));
+                TaskHelper.RunSynchronously(() => authService.LogoutAsync());
             }
         }
 

@@ -63,27 +63,27 @@ namespace EvdaTo.Mobile.Android.Services
 
         public void ProcessMessage(object message)
         {
-            var rceivedMessage = (RemoteMessage)message;
+            var receivedMessage = (RemoteMessage)message;
 
             // A message without a data payload has nothing to route on, so it is logged and
             // dropped.
-            if (rceivedMessage.Data == null || rceivedMessage.Data.Count == 0)
+            if (receivedMessage.Data == null || receivedMessage.Data.Count == 0)
             {
-                Log.Debug(nameof(PushNotificationService), "Received a push notification that contained no data from: " + rceivedMessage.From);
+                Log.Debug(nameof(PushNotificationService), "Received a push notification that contained no data from: " + receivedMessage.From);
 
                 return;
             }
 
             // The indexer throws KeyNotFoundException if "messageType" is absent; the same goes
             // for each key read below.
-            switch (rceivedMessage.Data["messageType"])
+            switch (receivedMessage.Data["messageType"])
             {
                 case "Notification":
-                    string notificationId = rceivedMessage.Data["notificationId"];
+                    string notificationId = receivedMessage.Data["notificationId"];
 
                     // A missing or unparsable flag leaves dismissed false, so the message is
                     // treated as a new notification.
-                    _ = bool.TryParse(rceivedMessage.Data["notificationIsDismissed"], out bool dismissed);
+                    _ = bool.TryParse(receivedMessage.Data["notificationIsDismissed"], out bool dismissed);
 
                     if (dismissed)
                     {
@@ -99,8 +99,8 @@ namespace EvdaTo.Mobile.Android.Services
                         return;
                     }
 
-                    string notificationPriority = rceivedMessage.Data["notificationPriority"];
-                    string messageBody = rceivedMessage.Data["notificationMessage"];
+                    string notificationPriority = receivedMessage.Data["notificationPriority"];
+                    string messageBody = receivedMessage.Data["notificationMessage"];
 
                     // In the foreground nothing is shown and the id is not recorded, so the same
                     // message can still show later.
@@ -112,7 +112,7 @@ namespace EvdaTo.Mobile.Android.Services
                     break;
 
                 default:
-                    Log.Warn(nameof(PushNotificationService), "Unknown type of notification was received from: " + rceivedMessage.From);
+                    Log.Warn(nameof(PushNotificationService), "Unknown type of notification was received from: " + receivedMessage.From);
 
                     break;
             }
@@ -154,8 +154,8 @@ namespace EvdaTo.Mobile.Android.Services
         // With no active session, messages are dropped before the base handler and processing.
         public override void OnMessageReceived(RemoteMessage message)
         {
-            var currentSession = DependencyService.Get<ISessionService>();
-            if (!currentSession.IsSessionActive())
+            var sessionService = DependencyService.Get<ISessionService>();
+            if (!sessionService.IsSessionActive())
             {
                 return;
             }
@@ -204,12 +204,12 @@ namespace EvdaTo.Mobile.Android.Services
         {
             // Channels exist only from API 26; on older versions the builder's channel id has no
             // effect.
-            if ((int)Build.VERSION.SdkInt < 26)
+            if (Build.VERSION.SdkInt < BuildVersionCodes.O)
             {
                 return;
             }
 
-            var notificationChannel = new NotificationChannel(ChannelId, $"{ChannelId}", NotificationImportance.Default)
+            var notificationChannel = new NotificationChannel(ChannelId, ChannelId, NotificationImportance.Default)
             {
                 Description = string.Empty
             };
@@ -222,7 +222,7 @@ namespace EvdaTo.Mobile.Android.Services
         {
             // A random int avoids reusing ids across notifications, but two server ids can rarely
             // get the same int, and one cancel then removes the other.
-            int intId = (new Random()).Next();
+            int intId = new Random().Next();
 
             // Try - fails silently on collision in very rare cases.
             notificationIds.TryAdd(notificationId, intId);

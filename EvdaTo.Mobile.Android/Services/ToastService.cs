@@ -49,8 +49,8 @@ namespace EvdaTo.Mobile.Android.Services
         {
             // Uses the user's default notification tone; GetRingtone returns null when no tone is
             // available, and then nothing plays.
-            global::Android.Net.Uri notification = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
-            Ringtone ringtone = RingtoneManager.GetRingtone(global::Android.App.Application.Context, notification);
+            global::Android.Net.Uri toneUri = RingtoneManager.GetDefaultUri(RingtoneType.Notification);
+            Ringtone ringtone = RingtoneManager.GetRingtone(global::Android.App.Application.Context, toneUri);
 
             ringtone?.Play();
         }

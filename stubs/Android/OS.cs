@@ -12,6 +12,7 @@ namespace Android.OS
 
     public enum BuildVersionCodes
     {
+        O = 26,
         R = 30
     }
 
