@@ -303,8 +303,13 @@ namespace EvdaTo.Mobile.Tests
             EventHandler<UnobservedTaskExceptionEventArgs> seen = (_, e) => raised |= e.Exception.InnerException is ObjectDisposedException;
             TaskScheduler.UnobservedTaskException += seen;
             FailUnobserved(new ObjectDisposedException("hub"));
-            GC.Collect();
-            GC.WaitForPendingFinalizers();
+            // The pool thread may still hold the finished task for a moment, so collect until it is finalized.
+            for (var i = 0; i < 50 && !raised; i++)
+            {
+                System.Threading.Thread.Sleep(20);
+                GC.Collect();
+                GC.WaitForPendingFinalizers();
+            }
             TaskScheduler.UnobservedTaskException -= seen;
             Assert.True(raised);
             Assert.Equal(tracked, Crashes.TrackedErrors.Count);
